@@ -692,7 +692,7 @@ namespace Multi_View
             {
                 return -1;
             }
-            return G3Live.LBModbusCommands.ReadUniqueIDModel(m_G3Client, ref id, ref model);
+            return LBModbusCommands.ReadUniqueIDModel(m_G3Client, ref id, ref model);
   
         }
         private int ReadVers(ref ushort gatewayver, ref ushort modbusver)

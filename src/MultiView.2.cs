@@ -2,10 +2,8 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using C1.Win.C1Chart;
 using C1.Win.C1List;
 using C1.Win.C1FlexGrid;
-using MVHost;
 using Microsoft.Win32;
 using System.IO.Compression;
 

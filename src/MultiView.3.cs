@@ -11,7 +11,6 @@ using System.Xml.Serialization;
 using SiteAnalyzer;
 using C1.Win.C1FlexGrid;
 using G3Live;
-using LoadBankNames;
 
 namespace Multi_View
 {

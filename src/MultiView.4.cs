@@ -7,7 +7,6 @@ using System.Threading;
 using Timer = System.Threading.Timer;
 using SiteAnalyzer;
 using G3Live;
-using C1.Win.C1Chart;
 using C1.Win.C1FlexGrid;
 
 namespace Multi_View

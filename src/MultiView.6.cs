@@ -9,7 +9,7 @@ using System.Data.OleDb;
 using System.Data.SqlClient;
 
 using System.IO;
-using NorvoRoFunctions;
+using RxMSFunctions;
 using SiteAnalyzer;
 using C1.Win.C1FlexGrid;
 

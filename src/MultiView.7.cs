@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using C1.Win.C1Chart;
 
 namespace Multi_View
 	{

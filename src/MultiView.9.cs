@@ -491,13 +491,8 @@ namespace Multi_View
 		private delegate void DrawFormCallback();
 		private delegate void GridUpdateCallback(bool state);
 		private delegate void UpdateTableValuesCallback(string systemid, string siteid, UInt16 sampstate, G3Live.MSG_DISPVALS dispvals, G3Live.MSG_POWER_DISPVALS2 pdispvals);
-		private delegate void AddSubtotalsCallback(int level, string colName);
 		private delegate void VerifyLoadbankTableCallback();
 		private delegate void UpdateLoadbanksTableCallback();
-		private delegate void AddLogEntryCallback(string str);
-		private delegate void VersionCheckCallback();
-        private delegate void SetWaveformStatusCallback(string str);
-        private delegate void SetSnapshotStatusCallback(string str);
 	}
 
 }

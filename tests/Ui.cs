@@ -1,0 +1,69 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MultiView.Tests
+{
+    // One message-loop thread for all tests, as the program's own UI thread: forms are made and
+    // driven on it so that their worker threads' Invoke calls are pumped.
+    public static class Ui
+    {
+        private static Control s_Marshal;
+        private static readonly object s_Lock = new object();
+
+        // Started on first use, not from a static constructor: the new thread sets s_Marshal and
+        // would wait for the type's initialisation to end.
+        private static Control Marshal()
+        {
+            lock (s_Lock)
+            {
+                if (s_Marshal == null)
+                    Start();
+                return s_Marshal;
+            }
+        }
+
+        private static void Start()
+        {
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Thread t = new Thread(() =>
+            {
+                Control c = new Control();
+                c.CreateControl();
+                s_Marshal = c;
+                ready.Set();
+                Application.Run();
+            });
+            t.SetApartmentState(ApartmentState.STA);
+            t.IsBackground = true;
+            t.Start();
+            ready.WaitOne();
+        }
+
+        public static T Run<T>(Func<T> f)
+        {
+            return (T)Marshal().Invoke(f);
+        }
+
+        public static void Run(Action a)
+        {
+            Marshal().Invoke(a);
+        }
+
+        // Waits, with the UI thread free, until cond (checked on the UI thread) holds or the time is up.
+        public static bool WaitFor(Func<bool> cond, int timeoutMs = 10000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
+            while (DateTime.Now < end)
+            {
+                if (Run(cond))
+                    return true;
+                Thread.Sleep(50);
+            }
+            return Run(cond);
+        }
+    }
+}
