@@ -483,6 +483,7 @@ namespace Multi_View
             this.listTestPoints.AfterLabelEdit += new System.Windows.Forms.LabelEditEventHandler(this.listTestPoints_AfterLabelEdit);
             this.listTestPoints.BeforeLabelEdit += new System.Windows.Forms.LabelEditEventHandler(this.listTestPoints_BeforeLabelEdit);
             this.listTestPoints.DrawItem += new System.Windows.Forms.DrawListViewItemEventHandler(this.listTestPoints_DrawItem);
+            this.listTestPoints.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listTestPoints_KeyDown);
             this.listTestPoints.SelectedIndexChanged += new System.EventHandler(this.listTestPoints_SelectedIndexChanged);
             this.listTestPoints.MouseClick += new System.Windows.Forms.MouseEventHandler(this.listTestPoints_MouseClick);
             this.listTestPoints.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.listTestPoints_MouseDoubleClick);
@@ -506,6 +507,7 @@ namespace Multi_View
             this.listTests.AfterLabelEdit += new System.Windows.Forms.LabelEditEventHandler(this.listTests_AfterLabelEdit);
             this.listTests.BeforeLabelEdit += new System.Windows.Forms.LabelEditEventHandler(this.listTests_BeforeLabelEdit);
             this.listTests.DrawItem += new System.Windows.Forms.DrawListViewItemEventHandler(this.listTests_DrawItem);
+            this.listTests.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listTests_KeyDown);
             this.listTests.SelectedIndexChanged += new System.EventHandler(this.listTests_SelectedIndexChanged);
             this.listTests.MouseClick += new System.Windows.Forms.MouseEventHandler(this.listTests_MouseClick);
             this.listTests.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.listTests_MouseDoubleClick);

@@ -838,7 +838,7 @@ namespace Multi_View
                 return;
             if (e.Modifiers == Keys.Control && e.KeyCode == Keys.C)
             {
-                Clipboard.SetText(listTestPoints.Text);
+                Clipboard.SetText(listTestPoints.SelectedItems[0].Text);
                 e.Handled = true;
             }
         }
