@@ -1,0 +1,23 @@
+namespace Multi_View
+{
+    partial class LoadbankSetup
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            this.Name = "LoadbankSetup";
+            this.ResumeLayout(false);
+        }
+    }
+}

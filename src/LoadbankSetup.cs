@@ -1,0 +1,13 @@
+using System;
+using System.Windows.Forms;
+
+namespace Multi_View
+{
+    public partial class LoadbankSetup : Form
+    {
+        public LoadbankSetup()
+        {
+            InitializeComponent();
+        }
+    }
+}
