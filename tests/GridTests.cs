@@ -167,23 +167,31 @@ namespace MultiView.Tests
         }
 
         [Fact]
-        public void TickingSelectAppliesToEveryHighlightedRow()
+        public void TickingSelectAppliesToEveryHighlightedRowAndDoubleClickToTheGroup()
         {
             WithMonitors((mv, grid) =>
             {
+                Func<string, Point> box = m => Cell(grid, RowOf(grid, m), 0);
+                Func<object[]> ticks = () => new[] { "M1", "M2", "M3" }.Select(m => grid.Rows[RowOf(grid, m)]["Selected"]).ToArray();
                 Click(grid, Cell(grid, RowOf(grid, "M2"), 1));
                 Assert.Equal(new[] { false, true, false }, new[] { "M1", "M2", "M3" }.Select(m => grid.Rows[RowOf(grid, m)].Selected));
 
                 grid.Rows[RowOf(grid, "M2")].Selected = false;
                 grid.Rows[RowOf(grid, "M1")].Selected = true;
                 grid.Rows[RowOf(grid, "M3")].Selected = true;
-                Click(grid, Cell(grid, RowOf(grid, "M1"), 0));
-                Assert.Equal(new object[] { true, false, true }, new[] { "M1", "M2", "M3" }.Select(m => grid.Rows[RowOf(grid, m)]["Selected"]));
+                Click(grid, box("M1"));
+                Assert.Equal(new object[] { true, false, true }, ticks());
 
-                Click(grid, Cell(grid, RowOf(grid, "M2"), 0));
-                Assert.Equal(new object[] { true, true, true }, new[] { "M1", "M2", "M3" }.Select(m => grid.Rows[RowOf(grid, m)]["Selected"]));
+                Click(grid, box("M2"));
+                Assert.Equal(new object[] { true, true, true }, ticks());
                 Assert.Equal(new[] { false, true, false }, new[] { "M1", "M2", "M3" }.Select(m => grid.Rows[RowOf(grid, m)].Selected));
-            }, new[] { "M1", " ", "Sampling" }, new[] { "M2", " ", "Sampling" }, new[] { "M3", " ", "Sampling" });
+
+                // A double-click on M1's box unticks it once and gives its state to its group (M3).
+                Click(grid, box("M1"));
+                Click(grid, box("M1"), 2);
+                On(grid, "OnDoubleClick", EventArgs.Empty);
+                Assert.Equal(new object[] { false, true, false }, ticks());
+            }, new[] { "M1", "A", "Sampling" }, new[] { "M2", "B", "Sampling" }, new[] { "M3", "A", "Sampling" });
         }
 
         [Fact]

@@ -9,7 +9,7 @@ namespace C1.Win.C1FlexGrid
 {
     public enum AggregateEnum { Clear, Sum }
     [Flags]
-    public enum SortFlags { None = 0, Ascending = 1, Descending = 2 }
+    public enum SortFlags { Ascending = 1, Descending = 2 }
     [Flags]
     public enum DrawCellFlags { Background = 1, Border = 2, Content = 4, All = 7 }
     public enum AllowSortingEnum { None, SingleColumn }
@@ -85,9 +85,7 @@ namespace C1.Win.C1FlexGrid
     public struct CellRange
     {
         public int r1;
-        public int c1;
         public int r2;
-        public int c2;
     }
 
     public class CellStyle
@@ -214,7 +212,6 @@ namespace C1.Win.C1FlexGrid
             {
                 range.r2++;
             }
-            range.c2 = m_Row.m_Grid.Cols.Count - 1;
             return range;
         }
     }
