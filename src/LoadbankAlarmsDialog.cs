@@ -11,5 +11,26 @@ namespace Multi_View
         {
             InitializeComponent();
         }
+
+        private void LoadbankAlarmsDialog_Load(object sender, EventArgs e)
+        {
+            labIPAddr.Text = "Load Bank " + m_IPAddr;
+            ModbusLoadBank lb = MultiView.GetModbusLoadBank(m_IPAddr);
+            string alarms = "";
+            if (lb != null && lb.ModbusValsValid())
+            {
+                alarms = MultiView.GetAlarmsStr(lb.GetAlarms());
+            }
+            if (alarms == "")
+            {
+                alarms = "No Active Alarms";
+            }
+            txtAlarms.Text = alarms;
+        }
+
+        private void butOK_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
     }
 }
