@@ -21,27 +21,13 @@ namespace G3Live
         private const byte MODBUS_ENCAPSULATED = 43;
         private const byte MODBUS_MEI_READ_DEVICE_ID = 14;
 
-        private TcpClient m_ModbusClient;
-        private NetworkStream m_ModbusStream;
         private ushort m_ModbusTransactionID;
         private readonly object m_ModbusLock = new object();
 
+        // 0 when connected to the Modbus port, -1 when the device does not answer in time.
         public int ConnectModbus()
         {
-            throw new NotImplementedException("Load banks: Modbus TCP in the client");
-        }
-
-        private void DisconnectModbus()
-        {
-            lock (m_ModbusLock)
-            {
-                if (m_ModbusClient != null)
-                {
-                    m_ModbusClient.Close();
-                }
-                m_ModbusClient = null;
-                m_ModbusStream = null;
-            }
+            return ConnectTo(MODBUS_PORT, MODBUS_TIMEOUT_MS);
         }
 
         public int ReadModbusRegs(int reg, byte[] buf)
@@ -153,7 +139,7 @@ namespace G3Live
             }
             try
             {
-                if (m_ModbusStream == null)
+                if (m_Stream == null)
                 {
                     return MODBUS_ERR_COMMS;
                 }
@@ -166,14 +152,14 @@ namespace G3Live
                 frame[6] = 1;
                 frame[7] = function;
                 Array.Copy(data, 0, frame, 8, data.Length);
-                m_ModbusStream.Write(frame, 0, frame.Length);
+                m_Stream.Write(frame, 0, frame.Length);
 
                 byte[] header = new byte[7];
                 ReadModbusBytes(header);
                 int length = (header[4] << 8) | header[5];
                 if (header[0] != frame[0] || header[1] != frame[1] || header[2] != 0 || header[3] != 0 || length < 2)
                 {
-                    DisconnectModbus();
+                    Disconnect();
                     return MODBUS_ERR_COMMS;
                 }
                 reply = new byte[length - 1];
@@ -190,7 +176,7 @@ namespace G3Live
             }
             catch (Exception ex) when (ex is System.IO.IOException || ex is SocketException || ex is ObjectDisposedException)
             {
-                DisconnectModbus();
+                Disconnect();
                 return MODBUS_ERR_COMMS;
             }
             finally
@@ -204,7 +190,7 @@ namespace G3Live
             int got = 0;
             while (got < buf.Length)
             {
-                int n = m_ModbusStream.Read(buf, got, buf.Length - got);
+                int n = m_Stream.Read(buf, got, buf.Length - got);
                 if (n <= 0)
                 {
                     throw new System.IO.IOException("Modbus connection closed");

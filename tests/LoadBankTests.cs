@@ -1,0 +1,347 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using Multi_View;
+using Xunit;
+
+namespace MultiView.Tests
+{
+    public class LoadBankTests : IDisposable
+    {
+        private const string IP_A = "127.0.4.1";
+        private const string IP_B = "127.0.4.2";
+        private const string UID_A = "00:20:4A:00:04:01";
+        private const string UID_B = "00:20:4A:00:04:02";
+        private const string BANK_A = "ip=" + IP_A + ",kw=100,step=10,uid=" + UID_A + ",volts=480,hz=60";
+        private const string BANK_B = "ip=" + IP_B + ",kw=50,step=5,uid=" + UID_B + ",volts=480,hz=60";
+
+        private readonly List<IDisposable> m_Banks = new List<IDisposable>();
+        private Multi_View.MultiView m_Main;
+
+        public LoadBankTests()
+        {
+            Multi_View.MultiView.m_BroadcastAddress = "127.255.255.255";
+            File.Delete(Multi_View.MultiView.GetMyAppDataFPath("LoadBankSetup.xml"));
+            File.Delete(Multi_View.MultiView.GetMyAppDataFPath("LoadBankNames.xml"));
+            m_Banks.Add(StandIn.LoadBanks.Start(BANK_A));
+            m_Banks.Add(StandIn.LoadBanks.Start(BANK_B));
+        }
+
+        public void Dispose()
+        {
+            Ui.Run(() =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != m_Main).ToList())
+                    form.Close();
+                if (m_Main != null)
+                    m_Main.Close();
+            });
+            foreach (IDisposable bank in m_Banks)
+                bank.Dispose();
+        }
+
+        private static void SaveSetup(int opvolts, int hundredperc, int safetymax, params string[] ipuids)
+        {
+            LoadBankSetupFile file = new LoadBankSetupFile();
+            for (int i = 0; i < ipuids.Length; i += 2)
+            {
+                file.m_Setup.loadbanklist.Add(ipuids[i]);
+                file.m_Setup.loadbankuidlist.Add(ipuids[i + 1]);
+            }
+            file.m_Setup.opvolts = (ushort)opvolts;
+            file.m_Setup.hundredpercpower = hundredperc;
+            file.m_Setup.safetymaxkw = safetymax;
+            Assert.Equal(0, file.Save());
+        }
+
+        private void OpenMain()
+        {
+            m_Main = Ui.Run(() =>
+            {
+                Multi_View.MultiView mv = new Multi_View.MultiView();
+                mv.Show();
+                return mv;
+            });
+        }
+
+        private void OpenMainWithBanks(int safetymax = 120)
+        {
+            SaveSetup(480, 150, safetymax, IP_A, UID_A, IP_B, UID_B);
+            OpenMain();
+            Assert.True(Ui.WaitFor(() => Banks().All(lb => lb.ModbusValsValid()) && GridRow(UID_A) > 0 && GridRow(UID_B) > 0));
+        }
+
+        private static List<ModbusLoadBank> Banks()
+        {
+            return Multi_View.MultiView.m_LoadbankList;
+        }
+
+        private static ModbusLoadBank Bank(string ip)
+        {
+            return Multi_View.MultiView.GetModbusLoadBank(ip);
+        }
+
+        private static T Get<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+        }
+
+        private static void Call(object obj, string name, params object[] args)
+        {
+            obj.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(obj, args);
+        }
+
+        private static void Click(Form form, string button)
+        {
+            Ui.Run(() => Get<Button>(form, button).PerformClick());
+        }
+
+        private static void Type(Form form, string textbox, string text)
+        {
+            Ui.Run(() => Get<TextBox>(form, textbox).Text = text);
+        }
+
+        // Starts a handler that shows a modal window (it returns once that window closes).
+        private void StartModal(Action handler)
+        {
+            Ui.Run(() => m_Main.BeginInvoke(handler));
+        }
+
+        private static Form WaitForForm(Func<Form, bool> match)
+        {
+            Form found = null;
+            Assert.True(Ui.WaitFor(() => (found = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f))) != null));
+            return found;
+        }
+
+        private static T WaitForForm<T>() where T : Form
+        {
+            return (T)WaitForForm(f => f is T);
+        }
+
+        // The message of an open message box (the runtime's own message box window), and closes it.
+        private static string TakeMessageBox(string caption)
+        {
+            Form box = WaitForForm(f => f.Text == caption);
+            return Ui.Run(() =>
+            {
+                string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                box.Close();
+                return text;
+            });
+        }
+
+        private C1FlexGrid Grid()
+        {
+            return Get<C1FlexGrid>(m_Main, "gridLoadbanks");
+        }
+
+        private int GridRow(string uid)
+        {
+            C1FlexGrid grid = Grid();
+            for (int r = 1; r < grid.Rows.Count; r++)
+                if ((grid.Rows[r][1] as string) == uid)
+                    return r;
+            return -1;
+        }
+
+        private object Cell(string uid, string col)
+        {
+            return Ui.Run(() => GridRow(uid) < 0 ? null : Grid().Rows[GridRow(uid)][col]);
+        }
+
+        private LoadBankControlDialog OpenControl()
+        {
+            Ui.Run(() => Call(m_Main, "butLoadbankControl_Click", null, EventArgs.Empty));
+            return WaitForForm<LoadBankControlDialog>();
+        }
+
+        [Fact]
+        public void Setup_SavesTheSetupAndConnectsTheBanks()
+        {
+            OpenMain();
+            StartModal(() => Call(m_Main, "butLoadbankConfig_Click", null, EventArgs.Empty));
+            LoadbankSetup setup = WaitForForm<LoadbankSetup>();
+            Type(setup, "edIPAddr", IP_A);
+            Type(setup, "edUID", UID_A);
+            Click(setup, "butAdd");
+            Type(setup, "edIPAddr", IP_B);
+            Type(setup, "edUID", "");
+            Click(setup, "butReadID");
+            Assert.Equal(UID_B, Ui.Run(() => Get<TextBox>(setup, "edUID").Text));
+            Click(setup, "butAdd");
+            Type(setup, "edOpVolts", "400");
+            Type(setup, "edOpFreq", "50");
+            Type(setup, "ed100PercPower", "150");
+            Type(setup, "edSafetyMaxKW", "120");
+            Click(setup, "butOK");
+
+            LoadBankSetupFile saved = new LoadBankSetupFile();
+            Assert.Equal(0, saved.Load());
+            Assert.Equal(new[] { IP_A, IP_B }, saved.m_Setup.loadbanklist);
+            Assert.Equal(new[] { UID_A, UID_B }, saved.m_Setup.loadbankuidlist);
+            Assert.Equal(400, saved.m_Setup.opvolts);
+            Assert.Equal(50, saved.m_Setup.opfreq);
+            Assert.Equal(150, saved.m_Setup.hundredpercpower);
+            Assert.Equal(120, saved.m_Setup.safetymaxkw);
+            // Configured on connect: the banks run at the setup's operating volts.
+            Assert.True(Ui.WaitFor(() => Equals(Cell(UID_A, "L1L2Volts"), 400f) && Equals(Cell(UID_B, "L1L2Volts"), 400f)));
+            Assert.Equal(IP_B, Cell(UID_B, "IPAddrStr"));
+        }
+
+        [Fact]
+        public void Grid_ShowsEachBanksMeasuredValuesAndTheTotals()
+        {
+            OpenMainWithBanks();
+            Assert.True(Ui.WaitFor(() => Equals(Cell(UID_A, "IPAddrStr"), IP_A) && Equals(Cell(UID_A, "L1L2Volts"), 480f)));
+            Assert.Equal(0f, Cell(UID_B, "MeasKW"));
+            Assert.Equal("", Cell(UID_B, "AlarmStatus"));
+            Assert.Equal("150", Ui.Run(() => Get<Label>(m_Main, "labCapacityVal").Text));
+            Assert.Equal("120", Ui.Run(() => Get<Label>(m_Main, "labSafetyMaxVal").Text));
+            Assert.Equal("480V @ 60Hz", Ui.Run(() => Get<Label>(m_Main, "labSetupVal").Text));
+        }
+
+        [Fact]
+        public void Grid_NameEditIsSavedInLoadBankNames()
+        {
+            OpenMainWithBanks();
+            Ui.Run(() =>
+            {
+                int row = GridRow(UID_B);
+                Grid().Rows[row][0] = "North";
+                Call(m_Main, "gridLoadbanks_AfterEdit", Grid(), new RowColEventArgs(row, 0));
+            });
+            Ui.Run(() => m_Main.Close());
+            m_Main = null;
+
+            LoadBankNames.LoadBankNamesFile names = new LoadBankNames.LoadBankNamesFile();
+            Assert.Equal(0, names.Load());
+            Assert.Equal("North", names.m_LBNames.GetName(UID_B));
+            OpenMainWithBanks();
+            Assert.True(Ui.WaitFor(() => Equals(Cell(UID_B, "Name"), "North")));
+        }
+
+        [Fact]
+        public void Control_AppliedLoadIsSplitOverTheBanksByCapacity()
+        {
+            OpenMainWithBanks();
+            LoadBankControlDialog control = OpenControl();
+            Type(control, "edLoad", "60");
+            Click(control, "butApply");
+
+            // 60 of 150 kW: 40 kW on the 100 kW bank (10 kW steps), 20 kW on the 50 kW bank.
+            Assert.Equal(40f, Bank(IP_A).m_AppliedResLoad);
+            Assert.Equal(20f, Bank(IP_B).m_AppliedResLoad);
+            Assert.True(Ui.WaitFor(() => Equals(Cell(UID_A, "AppliedKW"), 40f) && Equals(Cell(UID_B, "AppliedKW"), 20f)));
+            Assert.Equal(20f, Cell(UID_B, "MeasKW"));
+            Assert.True(Bank(IP_A).BlowerOn() && Bank(IP_A).LoadActive());
+            Assert.True(Ui.WaitFor(() => Get<Label>(control, "labAppliedVal").Text == "60" && Get<Label>(m_Main, "labTotKWVal").Text == "60"));
+        }
+
+        [Fact]
+        public void Control_LoadAboveTheSafetyMaximumIsRefused()
+        {
+            OpenMainWithBanks(50);
+            LoadBankControlDialog control = OpenControl();
+            Type(control, "edLoad", "60");
+            Ui.Run(() => control.BeginInvoke(new Action(() => Get<Button>(control, "butApply").PerformClick())));
+
+            Assert.Equal("Load greater than the configured Safety Max of 50 KW.", TakeMessageBox("Invalid Load KW"));
+            Assert.Equal(0f, Bank(IP_A).m_AppliedResLoad);
+            Assert.Equal(0f, Cell(UID_A, "AppliedKW"));
+        }
+
+        [Fact]
+        public void Grid_AlarmShowsInTheAlarmsDialog()
+        {
+            OpenMainWithBanks();
+            Assert.True(StandIn.LoadBanks.Command("alarm " + IP_B + " 0x12"));
+            Assert.True(Ui.WaitFor(() => Equals(Cell(UID_B, "AlarmStatus"), "Alarm")));
+            Assert.Equal("", Cell(UID_A, "AlarmStatus"));
+
+            StartModal(() =>
+            {
+                C1FlexGrid grid = Grid();
+                int row = GridRow(UID_B);
+                for (int y = 0; y < grid.Height; y += 2)
+                    for (int x = 0; x < grid.Width; x += 4)
+                    {
+                        HitTestInfo ht = grid.HitTest(x, y);
+                        if (ht.Row == row && ht.Column == 15)
+                        {
+                            grid.Row = row;
+                            Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+                            return;
+                        }
+                    }
+            });
+            LoadbankAlarmsDialog alarms = WaitForForm<LoadbankAlarmsDialog>();
+            Assert.Equal("Over Temperature\r\nBlowers Off\r\n", Ui.Run(() => Get<TextBox>(alarms, "txtAlarms").Text));
+        }
+
+        [Fact]
+        public void Control_RefusesWithoutBanksWhenNotConnectedOverCapacityOrWithAnAlarm()
+        {
+            OpenMain();
+            LoadBankControlDialog control = OpenControl();
+            Type(control, "edLoad", "10");
+            Action apply = () => Ui.Run(() => control.BeginInvoke(new Action(() => Get<Button>(control, "butApply").PerformClick())));
+            apply();
+            TakeMessageBox("No Load Banks Selected.");
+            Ui.Run(() => control.Close());
+            Ui.Run(() => m_Main.Close());
+
+            OpenMainWithBanks(500);
+            control = OpenControl();
+            Type(control, "edLoad", "151");
+            apply();
+            Assert.Equal("Load greater than selected capacity of 150 KW.", TakeMessageBox("Invalid Load KW"));
+
+            Type(control, "edLoad", "60");
+            StandIn.LoadBanks.Command("alarm " + IP_A + " 1");
+            Assert.True(Ui.WaitFor(() => Bank(IP_A).AlarmActive()));
+            apply();
+            Assert.Contains("Please clear all alarms", TakeMessageBox("Alarms Active"));
+
+            m_Banks[1].Dispose();
+            Assert.True(Ui.WaitFor(() => !Bank(IP_B).Connected() && Equals(Cell(UID_B, "IPAddrStr"), "Not Connected")));
+            apply();
+            TakeMessageBox("Load Bank Not Connected");
+            Assert.Equal(0f, Bank(IP_A).m_AppliedResLoad);
+
+            m_Banks[1] = StandIn.LoadBanks.Start(BANK_B);
+            Assert.True(Ui.WaitFor(() => Bank(IP_B).Connected() && Equals(Cell(UID_B, "IPAddrStr"), IP_B)));
+        }
+
+        [Fact]
+        public void Control_PercentOfHundredPercentPowerAndRemoveLoad()
+        {
+            OpenMainWithBanks();
+            LoadBankControlDialog control = OpenControl();
+            Ui.Run(() => Get<RadioButton>(control, "radPerc").Checked = true);
+            Type(control, "edLoad", "20");
+            Click(control, "butApply");
+            Assert.Equal(30f, Banks().Sum(lb => lb.m_AppliedResLoad));
+            Assert.True(Ui.WaitFor(() => Equals(Cell(UID_A, "AppliedKW"), 20f) && Equals(Cell(UID_B, "AppliedKW"), 10f)));
+
+            Click(control, "butRemove");
+            Assert.True(Ui.WaitFor(() => Equals(Cell(UID_A, "AppliedKW"), 0f) && Equals(Cell(UID_B, "AppliedKW"), 0f)));
+        }
+
+        [Fact]
+        public void Setup_ReadIDWithoutABankSaysSo()
+        {
+            OpenMain();
+            StartModal(() => Call(m_Main, "butLoadbankConfig_Click", null, EventArgs.Empty));
+            LoadbankSetup setup = WaitForForm<LoadbankSetup>();
+            Type(setup, "edIPAddr", "127.0.4.9");
+            Ui.Run(() => setup.BeginInvoke(new Action(() => Get<Button>(setup, "butReadID").PerformClick())));
+            Assert.Equal("Unable to read the ID of the Load Bank at 127.0.4.9.", TakeMessageBox("Read ID"));
+            Assert.Equal("", Ui.Run(() => Get<TextBox>(setup, "edUID").Text));
+        }
+    }
+}
