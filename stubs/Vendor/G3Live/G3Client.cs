@@ -38,16 +38,11 @@ namespace G3Live
         // 0 when connected, -1 when the monitor does not answer in time.
         public int Connect(int timeoutMs)
         {
-            return ConnectTo(G3Protocol.PORT, timeoutMs);
-        }
-
-        private int ConnectTo(int port, int timeoutMs)
-        {
-            Disconnect();
+            CloseConnection();
             TcpClient tcp = new TcpClient();
             try
             {
-                IAsyncResult ar = tcp.BeginConnect(m_IPAddress, port, null, null);
+                IAsyncResult ar = tcp.BeginConnect(m_IPAddress, G3Protocol.PORT, null, null);
                 if (!ar.AsyncWaitHandle.WaitOne(timeoutMs))
                 {
                     tcp.Close();
@@ -68,6 +63,12 @@ namespace G3Live
         }
 
         public void Disconnect()
+        {
+            CloseConnection();
+            DisconnectModbus();
+        }
+
+        private void CloseConnection()
         {
             if (m_TcpClient != null)
                 m_TcpClient.Close();
@@ -98,7 +99,7 @@ namespace G3Live
             }
             if (answer == null)
             {
-                Disconnect();
+                CloseConnection();
                 return G3Commands.ReturnCodes.COMM_ERROR;
             }
             reply = new BinaryReader(new MemoryStream(answer));
