@@ -51,9 +51,10 @@ namespace StandIn
             m_IPAddress = IPAddress.Parse(f[0]);
             m_SystemID = f[1];
             m_Folder = Path.GetFullPath(f[3]);
-            SetReadings(f.Skip(4).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray());
-            m_VTHD = float.Parse(f[8], CultureInfo.InvariantCulture);
-            m_ITHD = float.Parse(f[9], CultureInfo.InvariantCulture);
+            float[] values = Numbers(f.Skip(4));
+            SetReadings(values);
+            m_VTHD = values[4];
+            m_ITHD = values[5];
             m_SysConfig = new MSG_SYS_CONFIG { version = CONFIG_VERSION, siteid = f[2], ntpserver = "", loginterval = 1, pretrigcycles = 6 };
             Directory.CreateDirectory(SitePath(f[2]));
             m_Listener = new TcpListener(m_IPAddress, G3Protocol.PORT);
@@ -75,6 +76,11 @@ namespace StandIn
                 foreach (TcpClient c in m_Connections)
                     c.Close();
             }
+        }
+
+        private static float[] Numbers(IEnumerable<string> texts)
+        {
+            return texts.Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
         }
 
         private void SetReadings(float[] vals)
@@ -455,9 +461,9 @@ namespace StandIn
                 return -1;
             try
             {
-                SetReadings(File.ReadAllText(fpath).Split(',').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray());
+                SetReadings(Numbers(File.ReadAllText(fpath).Split(',')));
             }
-            catch (FormatException)
+            catch (Exception)
             {
                 return -3;
             }
