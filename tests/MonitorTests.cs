@@ -90,10 +90,15 @@ namespace MultiView.Tests
             Ui.Run(() => box.Text = text);
         }
 
+        private string Text(string control)
+        {
+            Control c = Field<Control>(control);
+            return Ui.Run(() => c.Text);
+        }
+
         private string LogText()
         {
-            TextBox logs = Field<TextBox>("txtLogs");
-            return Ui.Run(() => logs.Text);
+            return Text("txtLogs");
         }
 
         private static Form WaitForForm(Func<Form, bool> match)
@@ -167,7 +172,7 @@ namespace MultiView.Tests
             OpenAndSelect(5);
             SetText("txtSnapshotFieldNote", "snap note");
             Click("butSnapshot_Click");
-            Assert.Equal("Complete - 1 Monitors", Field<Label>("labSnapshotStatus").Text);
+            Assert.Equal("Complete - 1 Monitors", Text("labSnapshotStatus"));
             Assert.Equal(File.ReadAllBytes(MonitorFile(5, "Site5/ESX.lgd")), File.ReadAllBytes(MonitorFile(5, "Site5/ES1.lgd")));
             FieldNotesLogFile.FieldNote note = FieldNotes(5, "Site5").Single();
             Assert.Equal(1, note.evid);
@@ -181,7 +186,7 @@ namespace MultiView.Tests
             OpenAndSelect(6);
             Click("butStop_Click");
             ClickThroughMessage("butSnapshot_Click", "Error", "G3T6: Monitor must be sampling to record snapshot.");
-            Assert.Equal("Complete - 1 Monitors 1 Failed", Field<Label>("labSnapshotStatus").Text);
+            Assert.Equal("Complete - 1 Monitors 1 Failed", Text("labSnapshotStatus"));
             Assert.False(File.Exists(MonitorFile(6, "Site6/ES1.lgd")));
         }
 
@@ -199,7 +204,7 @@ namespace MultiView.Tests
             Assert.Equal("wave note", note.fieldnote);
             Click("butStopWC_Click");
             Assert.True(Ui.WaitFor(() => HasStatus(7, "Sampling")));
-            Assert.Equal("Stop Complete - 1 Monitors", Field<Label>("labWaveformStatus").Text);
+            Assert.Equal("Stop Complete - 1 Monitors", Text("labWaveformStatus"));
         }
 
         [Fact]

@@ -1,6 +1,6 @@
 // Stands in for the monitor maker's client library (G3Live.G3Client): one TCP connection to the
-// monitor at an IP address, carrying G3Commands' requests (G3Protocol). The Modbus members are in
-// G3Client.Modbus.cs.
+// device at an IP address, carrying G3Commands' requests (G3Protocol) or, through the Modbus members
+// in G3Client.Modbus.cs, Modbus requests.
 using System;
 using System.IO;
 using System.Net.Sockets;
@@ -38,11 +38,16 @@ namespace G3Live
         // 0 when connected, -1 when the monitor does not answer in time.
         public int Connect(int timeoutMs)
         {
-            CloseConnection();
+            return ConnectTo(G3Protocol.PORT, timeoutMs);
+        }
+
+        private int ConnectTo(int port, int timeoutMs)
+        {
+            Disconnect();
             TcpClient tcp = new TcpClient();
             try
             {
-                IAsyncResult ar = tcp.BeginConnect(m_IPAddress, G3Protocol.PORT, null, null);
+                IAsyncResult ar = tcp.BeginConnect(m_IPAddress, port, null, null);
                 if (!ar.AsyncWaitHandle.WaitOne(timeoutMs))
                 {
                     tcp.Close();
@@ -63,12 +68,6 @@ namespace G3Live
         }
 
         public void Disconnect()
-        {
-            CloseConnection();
-            DisconnectModbus();
-        }
-
-        private void CloseConnection()
         {
             if (m_TcpClient != null)
                 m_TcpClient.Close();
@@ -99,7 +98,7 @@ namespace G3Live
             }
             if (answer == null)
             {
-                CloseConnection();
+                Disconnect();
                 return G3Commands.ReturnCodes.COMM_ERROR;
             }
             reply = new BinaryReader(new MemoryStream(answer));
