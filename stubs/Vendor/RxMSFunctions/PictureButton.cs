@@ -45,6 +45,12 @@ namespace RxMSFunctions
             SavingType = SaveType.SaveToClipBoard;
         }
 
+        public AutoSizeMode AutoSizeMode
+        {
+            get { return GetAutoSizeMode(); }
+            set { SetAutoSizeMode(value); }
+        }
+
         public ToolStripItemDisplayStyle ButtonDisplayStyle
         {
             get { return m_Button.DisplayStyle; }
