@@ -1,6 +1,6 @@
 // Stands in for the monitor maker's client library (G3Live.G3Client): one TCP connection to the
-// monitor at an IP address, carrying G3Commands' requests (G3Protocol). The Modbus members are in
-// G3Client.Modbus.cs.
+// device at an IP address, carrying G3Commands' requests (G3Protocol) or, through the Modbus members
+// in G3Client.Modbus.cs, Modbus requests.
 using System;
 using System.IO;
 using System.Net.Sockets;
