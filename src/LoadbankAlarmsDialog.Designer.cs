@@ -34,6 +34,7 @@ namespace Multi_View
             this.txtAlarms.Multiline = true;
             this.txtAlarms.ReadOnly = true;
             this.txtAlarms.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
+            this.txtAlarms.TabStop = false;
             this.txtAlarms.Location = new System.Drawing.Point(12, 30);
             this.txtAlarms.Name = "txtAlarms";
             this.txtAlarms.Size = new System.Drawing.Size(260, 120);

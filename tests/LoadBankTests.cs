@@ -33,15 +33,21 @@ namespace MultiView.Tests
 
         public void Dispose()
         {
-            Ui.Run(() =>
+            try
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != m_Main).ToList())
-                    form.Close();
-                if (m_Main != null)
-                    m_Main.Close();
-            });
-            foreach (IDisposable bank in m_Banks)
-                bank.Dispose();
+                Ui.Run(() =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != m_Main).ToList())
+                        form.Close();
+                    if (m_Main != null)
+                        m_Main.Close();
+                });
+            }
+            finally
+            {
+                foreach (IDisposable bank in m_Banks)
+                    bank.Dispose();
+            }
         }
 
         private static void SaveSetup(int opvolts, int hundredperc, int safetymax, params string[] ipuids)
@@ -58,8 +64,10 @@ namespace MultiView.Tests
             Assert.Equal(0, file.Save());
         }
 
+        // As in a new process: the load bank grid starts out to be filled from m_LoadbankList.
         private void OpenMain()
         {
+            typeof(Multi_View.MultiView).GetField("m_VerifyLoadbanks", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
             m_Main = Ui.Run(() =>
             {
                 Multi_View.MultiView mv = new Multi_View.MultiView();
@@ -154,6 +162,32 @@ namespace MultiView.Tests
             return Ui.Run(() => GridRow(uid) < 0 ? null : Grid().Rows[GridRow(uid)][col]);
         }
 
+        // Presses the left button on a cell of the load bank grid (twice for a double-click).
+        private void ClickCell(string uid, int col, int clicks)
+        {
+            StartModal(() =>
+            {
+                C1FlexGrid grid = Grid();
+                int row = GridRow(uid);
+                for (int y = 0; y < grid.Height; y += 2)
+                    for (int x = 0; x < grid.Width; x += 4)
+                    {
+                        HitTestInfo ht = grid.HitTest(x, y);
+                        if (ht.Row == row && ht.Column == col)
+                        {
+                            for (int i = 1; i <= clicks; i++)
+                            {
+                                Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, i, x, y, 0));
+                                Call(grid, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, i, x, y, 0));
+                            }
+                            if (clicks == 2)
+                                Call(grid, "OnDoubleClick", EventArgs.Empty);
+                            return;
+                        }
+                    }
+            });
+        }
+
         private LoadBankControlDialog OpenControl()
         {
             Ui.Run(() => Call(m_Main, "butLoadbankControl_Click", null, EventArgs.Empty));
@@ -209,20 +243,21 @@ namespace MultiView.Tests
         public void Grid_NameEditIsSavedInLoadBankNames()
         {
             OpenMainWithBanks();
+            ClickCell(UID_A, 0, 2);
             Ui.Run(() =>
             {
-                int row = GridRow(UID_B);
-                Grid().Rows[row][0] = "North";
-                Call(m_Main, "gridLoadbanks_AfterEdit", Grid(), new RowColEventArgs(row, 0));
+                TextBox editor = Grid().Controls.OfType<TextBox>().Single(t => t.Visible);
+                editor.Text = "North";
+                Call(editor, "OnKeyDown", new KeyEventArgs(Keys.Enter));
             });
             Ui.Run(() => m_Main.Close());
             m_Main = null;
 
             LoadBankNames.LoadBankNamesFile names = new LoadBankNames.LoadBankNamesFile();
             Assert.Equal(0, names.Load());
-            Assert.Equal("North", names.m_LBNames.GetName(UID_B));
+            Assert.Equal("North", names.m_LBNames.GetName(UID_A));
             OpenMainWithBanks();
-            Assert.True(Ui.WaitFor(() => Equals(Cell(UID_B, "Name"), "North")));
+            Assert.True(Ui.WaitFor(() => Equals(Cell(UID_A, "Name"), "North")));
         }
 
         [Fact]
@@ -263,22 +298,7 @@ namespace MultiView.Tests
             Assert.True(Ui.WaitFor(() => Equals(Cell(UID_B, "AlarmStatus"), "Alarm")));
             Assert.Equal("", Cell(UID_A, "AlarmStatus"));
 
-            StartModal(() =>
-            {
-                C1FlexGrid grid = Grid();
-                int row = GridRow(UID_B);
-                for (int y = 0; y < grid.Height; y += 2)
-                    for (int x = 0; x < grid.Width; x += 4)
-                    {
-                        HitTestInfo ht = grid.HitTest(x, y);
-                        if (ht.Row == row && ht.Column == 15)
-                        {
-                            grid.Row = row;
-                            Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
-                            return;
-                        }
-                    }
-            });
+            ClickCell(UID_B, 15, 1);
             LoadbankAlarmsDialog alarms = WaitForForm<LoadbankAlarmsDialog>();
             Assert.Equal("Over Temperature\r\nBlowers Off\r\n", Ui.Run(() => Get<TextBox>(alarms, "txtAlarms").Text));
         }

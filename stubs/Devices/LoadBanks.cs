@@ -139,7 +139,6 @@ namespace StandIn
             UpdateMeasured();
 
             m_Listener = new TcpListener(System.Net.IPAddress.Parse(ip), MODBUS_PORT);
-            m_Listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             m_Listener.Start();
             new Thread(AcceptThread) { IsBackground = true }.Start();
         }
