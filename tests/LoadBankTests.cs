@@ -198,6 +198,7 @@ namespace MultiView.Tests
         public void Setup_SavesTheSetupAndConnectsTheBanks()
         {
             OpenMain();
+            LoadBankControlDialog control = OpenControl();
             StartModal(() => Call(m_Main, "butLoadbankConfig_Click", null, EventArgs.Empty));
             LoadbankSetup setup = WaitForForm<LoadbankSetup>();
             Type(setup, "edIPAddr", IP_A);
@@ -225,6 +226,8 @@ namespace MultiView.Tests
             // Configured on connect: the banks run at the setup's operating volts.
             Assert.True(Ui.WaitFor(() => Equals(Cell(UID_A, "L1L2Volts"), 400f) && Equals(Cell(UID_B, "L1L2Volts"), 400f)));
             Assert.Equal(IP_B, Cell(UID_B, "IPAddrStr"));
+            Assert.Equal("400V @ 50Hz", Ui.Run(() => Get<Label>(control, "labSetupVal").Text));
+            Assert.Equal("120", Ui.Run(() => Get<Label>(control, "labSafetyMaxVal").Text));
         }
 
         [Fact]
