@@ -775,9 +775,9 @@ namespace Multi_View
             }
             m_ThreadExit = true;
 
-            // The wait ends as soon as either thread has cleared its field, not when both have.
+            // The wait ends only once both threads have cleared their fields.
             // DoEvents keeps the UI pumping so a worker blocked in Invoke can finish.
-            while ((m_DispValsThread != null) && (m_MonitorListThread != null))
+            while ((m_DispValsThread != null) || (m_MonitorListThread != null))
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
