@@ -32,8 +32,8 @@ namespace Multi_View
         public TestScriptDialog()
         {
             InitializeComponent();
-            if (m_ScriptFPath != "")
-                OpenScript(m_ScriptFPath);
+            m_TestScriptFile = null;
+            m_ScriptFPath = "";
             UpdateButtons();
         }
 
@@ -128,6 +128,7 @@ namespace Multi_View
                 labRunStatus.Text = "Not completed: " + testscriptfile.currtestname + " - " +
                     testscriptfile.currtestpointname + " started " + testscriptfile.currtesttime.ToString();
             RefreshTestsList();
+            UpdateButtons();
         }
 
         /// <summary>
@@ -203,7 +204,6 @@ namespace Multi_View
             if (f.ShowDialog(this) != DialogResult.OK)
                 return;
             OpenScript(f.FileName);
-            UpdateButtons();
         }
 
         private void butNew_Click(object sender, EventArgs e)
@@ -214,7 +214,6 @@ namespace Multi_View
             if (dlg.ShowDialog(this) != DialogResult.OK)
                 return;
             OpenScript(dlg.m_DestScriptPath);
-            UpdateButtons();
         }
 
         private void butEdit_Click(object sender, EventArgs e)
