@@ -284,7 +284,7 @@ namespace G3Live
             try
             {
                 string basePath = Path.GetFullPath(string.IsNullOrEmpty(m_DestPath) ? "." : m_DestPath);
-                if (!basePath.EndsWith("\\")) basePath += "\\";
+                if (!basePath.EndsWith(Path.DirectorySeparatorChar.ToString())) basePath += Path.DirectorySeparatorChar;
                 string full = Path.GetFullPath(Path.Combine(basePath, fname));
                 // The trailing separator added above stops a sibling folder that shares the prefix
                 // from counting as inside. Example: a base of C:\data\ does not match C:\data2\x.

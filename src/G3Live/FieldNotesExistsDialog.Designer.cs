@@ -28,14 +28,14 @@ namespace G3Live
             // 
             this.labMessage.Location = new System.Drawing.Point(12, 15);
             this.labMessage.Name = "labMessage";
-            this.labMessage.Size = new System.Drawing.Size(300, 30);
+            this.labMessage.Size = new System.Drawing.Size(300, 45);
             this.labMessage.TabIndex = 0;
             this.labMessage.Text = "The field notes on the monitor differ from the ones already downloaded.\r\nMerge them or replace the local ones?";
             // 
             // chkAlways
             // 
             this.chkAlways.AutoSize = true;
-            this.chkAlways.Location = new System.Drawing.Point(15, 52);
+            this.chkAlways.Location = new System.Drawing.Point(15, 64);
             this.chkAlways.Name = "chkAlways";
             this.chkAlways.Size = new System.Drawing.Size(214, 17);
             this.chkAlways.TabIndex = 1;
@@ -44,7 +44,7 @@ namespace G3Live
             // 
             // butMerge
             // 
-            this.butMerge.Location = new System.Drawing.Point(15, 80);
+            this.butMerge.Location = new System.Drawing.Point(15, 92);
             this.butMerge.Name = "butMerge";
             this.butMerge.Size = new System.Drawing.Size(90, 23);
             this.butMerge.TabIndex = 2;
@@ -54,7 +54,7 @@ namespace G3Live
             // 
             // butReplace
             // 
-            this.butReplace.Location = new System.Drawing.Point(117, 80);
+            this.butReplace.Location = new System.Drawing.Point(117, 92);
             this.butReplace.Name = "butReplace";
             this.butReplace.Size = new System.Drawing.Size(90, 23);
             this.butReplace.TabIndex = 3;
@@ -64,7 +64,7 @@ namespace G3Live
             // 
             // butCancel
             // 
-            this.butCancel.Location = new System.Drawing.Point(219, 80);
+            this.butCancel.Location = new System.Drawing.Point(219, 92);
             this.butCancel.Name = "butCancel";
             this.butCancel.Size = new System.Drawing.Size(90, 23);
             this.butCancel.TabIndex = 4;
@@ -76,7 +76,7 @@ namespace G3Live
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(324, 116);
+            this.ClientSize = new System.Drawing.Size(324, 128);
             this.Controls.Add(this.butCancel);
             this.Controls.Add(this.butReplace);
             this.Controls.Add(this.butMerge);
