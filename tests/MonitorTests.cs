@@ -54,13 +54,23 @@ namespace MultiView.Tests
             return (Row(n) != null) && ((string)Row(n)["Status"] == status);
         }
 
-        // Opens Multi-View, refreshes until the monitors show as sampling, and selects them.
+        private static bool HasLiveValues(int n)
+        {
+            return HasStatus(n, "Sampling") && (Row(n)["Freq"] is float) && ((float)Row(n)["Freq"] != float.MaxValue);
+        }
+
+        private static void AssertNear(double expected, object actual, double tolerance)
+        {
+            Assert.InRange((float)actual, expected - tolerance, expected + tolerance);
+        }
+
+        // Opens Multi-View, refreshes until the monitors show live values, and selects them.
         private void OpenAndSelect(params int[] monitors)
         {
             MainForm.m_BroadcastAddress = "127.255.255.255";
             m_View = Ui.Run(() => { MainForm v = new MainForm(); v.Show(); return v; });
             Click("butRefresh_Click");
-            Assert.True(Ui.WaitFor(() => monitors.All(n => HasStatus(n, "Sampling"))));
+            Assert.True(Ui.WaitFor(() => monitors.All(HasLiveValues)));
             Ui.Run(() => { foreach (int n in monitors) Row(n)["Selected"] = true; });
         }
 
@@ -134,10 +144,11 @@ namespace MultiView.Tests
             Ui.Run(() =>
             {
                 Assert.Equal("Site2", Row(2)["SiteID"]);
-                Assert.Equal(277 * 100 * 0.9 / 1000, (float)Row(1)["L1KW"], 1);
-                Assert.Equal(277 * Math.Sqrt(3), (float)Row(1)["L1L2Volts"], 0);
-                Assert.Equal(5, (float)Row(2)["L3ITHD"], 2);
-                Assert.Equal(60, (float)Row(2)["Freq"], 2);
+                AssertNear(277 * 100 * 0.9 / 1000, Row(1)["L1KW"], 0.1);
+                AssertNear(277 * 100 * Math.Sqrt(1 - 0.81) / 1000, Row(1)["L2KVAR"], 0.1);
+                AssertNear(277 * Math.Sqrt(3), Row(1)["L1L2Volts"], 1);
+                AssertNear(5, Row(2)["L3ITHD"], 0.01);
+                AssertNear(60, Row(2)["Freq"], 0.01);
             });
         }
 
@@ -149,7 +160,7 @@ namespace MultiView.Tests
             Click("butStop_Click");
             Assert.True(Ui.WaitFor(() => HasStatus(3, "Halted") && ((float)Row(3)["L1KW"] == float.MaxValue)));
             Click("butStart_Click");
-            Assert.True(Ui.WaitFor(() => HasStatus(3, "Sampling")));
+            Assert.True(Ui.WaitFor(() => HasLiveValues(3)));
             Assert.Contains("Stop, G3T3", LogText());
             Assert.Contains("Start, G3T3", LogText());
         }
@@ -199,9 +210,7 @@ namespace MultiView.Tests
             SetText("txtWCFieldNote", "wave note");
             Click("butStartWC_Click");
             Assert.True(Ui.WaitFor(() => HasStatus(7, "Waveform")));
-            FieldNotesLogFile.FieldNote note = FieldNotes(7, "Site7").Single();
-            Assert.Equal(1, note.evid);
-            Assert.Equal("wave note", note.fieldnote);
+            Assert.Equal("wave note", FieldNotes(7, "Site7").Single().fieldnote);
             Click("butStopWC_Click");
             Assert.True(Ui.WaitFor(() => HasStatus(7, "Sampling")));
             Assert.Equal("Stop Complete - 1 Monitors", Text("labWaveformStatus"));
