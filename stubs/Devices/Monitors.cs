@@ -14,8 +14,8 @@ namespace StandIn
         private const int MONITOR_STATUS_PORT = 15463;
         private const string STATUS_ADDRESS = "127.255.255.255";
 
-        private static readonly List<Monitor> s_Monitors = new List<Monitor>();
-        private static UdpClient s_StatusSocket;
+        private static readonly List<Monitor> m_Monitors = new List<Monitor>();
+        private static UdpClient m_StatusSocket;
 
         private class Running : IDisposable
         {
@@ -23,8 +23,8 @@ namespace StandIn
 
             public void Dispose()
             {
-                lock (s_Monitors)
-                    s_Monitors.Remove(m_Monitor);
+                lock (m_Monitors)
+                    m_Monitors.Remove(m_Monitor);
                 m_Monitor.Dispose();
             }
         }
@@ -33,14 +33,14 @@ namespace StandIn
         public static IDisposable Start(string spec)
         {
             Monitor monitor = new Monitor(spec);
-            lock (s_Monitors)
+            lock (m_Monitors)
             {
-                s_Monitors.Add(monitor);
-                if (s_StatusSocket == null)
+                m_Monitors.Add(monitor);
+                if (m_StatusSocket == null)
                 {
-                    s_StatusSocket = new UdpClient();
-                    s_StatusSocket.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
-                    s_StatusSocket.Client.Bind(new IPEndPoint(IPAddress.Parse(STATUS_ADDRESS), MONITOR_STATUS_PORT));
+                    m_StatusSocket = new UdpClient();
+                    m_StatusSocket.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+                    m_StatusSocket.Client.Bind(new IPEndPoint(IPAddress.Parse(STATUS_ADDRESS), MONITOR_STATUS_PORT));
                     new Thread(StatusThread) { IsBackground = true }.Start();
                 }
             }
@@ -55,8 +55,8 @@ namespace StandIn
             if ((words.Length != 2) || (words[0] != "stop"))
                 return false;
             Monitor found;
-            lock (s_Monitors)
-                found = s_Monitors.Find(m => (m.m_SystemID == words[1]) || (m.m_IPAddress.ToString() == words[1]));
+            lock (m_Monitors)
+                found = m_Monitors.Find(m => (m.m_SystemID == words[1]) || (m.m_IPAddress.ToString() == words[1]));
             if (found == null)
                 return false;
             new Running { m_Monitor = found }.Dispose();
@@ -70,12 +70,12 @@ namespace StandIn
             IPEndPoint asker = new IPEndPoint(IPAddress.Any, 0);
             for (;;)
             {
-                byte[] query = s_StatusSocket.Receive(ref asker);
+                byte[] query = m_StatusSocket.Receive(ref asker);
                 if (query.Length < 4)
                     continue;
                 List<Monitor> monitors;
-                lock (s_Monitors)
-                    monitors = new List<Monitor>(s_Monitors);
+                lock (m_Monitors)
+                    monitors = new List<Monitor>(m_Monitors);
                 foreach (Monitor m in monitors)
                 {
                     byte[] resp = new byte[48];
