@@ -145,7 +145,7 @@ namespace MultiView.Tests
 
         private static float AppliedKW()
         {
-            return MainForm.m_LoadbankList[0].GetModbusVals().appkw / 100.0f;
+            return MainForm.m_LoadbankList[0].GetModbusVals().appkw;
         }
 
         // Closes the message box with that caption (the runtime's own window) and returns its text.
@@ -252,13 +252,15 @@ namespace MultiView.Tests
             List<float> requested = new List<float>();
             List<float> applied = new List<float>();
             Stopwatch watch = Stopwatch.StartNew();
-            long testloadms = 0;
+            long initialloadms = 0, testloadms = 0;
             while (!Ui.Run(() => PointShowsComplete()) && watch.ElapsedMilliseconds < 15000)
             {
                 float kw = MainForm.m_LoadbankList[0].m_AppliedResLoad;
                 if (requested.Count == 0 || requested.Last() != kw)
                 {
                     requested.Add(kw);
+                    if (kw == 20)
+                        initialloadms = watch.ElapsedMilliseconds;
                     if (kw == 40)
                         testloadms = watch.ElapsedMilliseconds;
                 }
@@ -267,8 +269,11 @@ namespace MultiView.Tests
                 System.Threading.Thread.Sleep(20);
             }
             long endms = watch.ElapsedMilliseconds;
+            if (requested.Last() != 0)
+                requested.Add(MainForm.m_LoadbankList[0].m_AppliedResLoad);
 
-            Assert.Equal(new float[] { 20, 40, 0 }, requested.Where(kw => kw == 20 || kw == 40 || requested.IndexOf(kw) > requested.IndexOf(40)));
+            Assert.Equal(new float[] { 0, 20, 40, 0 }, requested);
+            Assert.InRange(testloadms - initialloadms, 1800, 3000);
             Assert.InRange(endms - testloadms, 1800, 3500);
             Assert.Contains(20f, applied);
             Assert.Contains(40f, applied);
@@ -331,7 +336,7 @@ namespace MultiView.Tests
             Assert.Equal("Test 1 - Point A\r\nMonitors not Sampling", TakeMessageBox("Test Point Stopped"));
             Assert.Equal(0f, MainForm.m_LoadbankList[0].m_AppliedResLoad);
             Assert.Contains("*** Error *** Test Point Stopped, Test 1 - Point A, Monitors not Sampling", LogText());
-            Assert.True(Ui.Run(() => Ctl<Button>(m_Dialog, "butRun").Enabled && !m_Dialog.m_CancelClose));
+            Assert.True(Ui.WaitFor(() => Ctl<Button>(m_Dialog, "butRun").Enabled && !m_Dialog.m_CancelClose));
         }
     }
 }
