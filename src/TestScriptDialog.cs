@@ -189,8 +189,6 @@ namespace Multi_View
             butOpen.Enabled = !running;
             butNew.Enabled = !running;
             butEdit.Enabled = m_TestScriptFile != null;
-            listTests.Enabled = !running;
-            listTestPoints.Enabled = !running;
             butRun.Enabled = !running && GetSelectedTestPoint() != null;
             butComplete.Enabled = running;
         }
