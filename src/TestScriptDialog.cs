@@ -443,7 +443,6 @@ namespace Multi_View
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
-            m_ReadOnlyMode = false;
         }
     }
 }
