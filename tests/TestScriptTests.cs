@@ -338,5 +338,33 @@ namespace MultiView.Tests
             Assert.Contains("*** Error *** Test Point Stopped, Test 1 - Point A, Monitors not Sampling", LogText());
             Assert.True(Ui.WaitFor(() => Ctl<Button>(m_Dialog, "butRun").Enabled && !m_Dialog.m_CancelClose));
         }
+
+        [Fact]
+        public void RunLoadsTheSimulatorWaveformNamedOrConfiguredForTheStateChange()
+        {
+            string fpath = WritePoint(new TestPoint { simfname = "named.csv", simnewstate = 3, simstartstate = 1, simendstate = 2 });
+            OpenMainAndScript(fpath);
+            string monsys = Path.Combine(m_Dir, "m1", "MonSys.log");
+            File.WriteAllText(Path.Combine(m_Dir, "m1", "named.csv"), "230,50,1,50");
+            Directory.CreateDirectory(Path.Combine(m_Dir, "m1", "sim"));
+            File.WriteAllText(Path.Combine(m_Dir, "m1", "sim", "SimConfig.csv"), "1,2,config.csv\n");
+            File.WriteAllText(Path.Combine(m_Dir, "m1", "sim", "config.csv"), "240,60,1,60");
+
+            foreach (string expected in new[] { "Simulator state 3, waveform named.csv", "Simulator state 2, waveform config.csv" })
+            {
+                Ui.Run(() => Ctl<Button>(m_Dialog, "butRun").PerformClick());
+                Assert.True(Ui.WaitFor(() => Ctl<Label>(m_Dialog, "labRunStatus").Text.StartsWith("Running")));
+                Assert.Contains(expected, File.ReadAllText(monsys));
+                Ui.Run(() => Ctl<Button>(m_Dialog, "butComplete").PerformClick());
+                Assert.True(Ui.WaitFor(() => PointShowsComplete()));
+                Ui.Run(() =>
+                {
+                    List<TestPoint> testpointlist = new List<TestPoint>();
+                    TestScriptDialog.GetTestPointList("Test 1", ref testpointlist);
+                    testpointlist[0].simfname = "";
+                    m_Main.SetSimFolders("sim");
+                });
+            }
+        }
     }
 }
