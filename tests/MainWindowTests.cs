@@ -26,9 +26,7 @@ namespace MultiView.Tests
         public MainWindowTests()
         {
             MainForm.m_BroadcastAddress = "127.255.255.255";
-            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Rx Monitoring Svc.\MultiView", false);
-            File.Delete(MainForm.GetMyAppDataFPath("GroupDefs.xml"));
-            File.Delete(MainForm.GetMyAppDataFPath("MultiView.log"));
+            ForgetSettings();
         }
 
         public void Dispose()
@@ -39,6 +37,15 @@ namespace MultiView.Tests
                 m.Dispose();
             if (Directory.Exists(m_Folder))
                 Directory.Delete(m_Folder, true);
+            ForgetSettings();
+        }
+
+        // The window's saved settings, groups and log, which each test starts and leaves without.
+        private static void ForgetSettings()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Rx Monitoring Svc.\MultiView", false);
+            File.Delete(MainForm.GetMyAppDataFPath("GroupDefs.xml"));
+            File.Delete(MainForm.GetMyAppDataFPath("MultiView.log"));
         }
 
         // Monitor n: MW3Tn at 127.0.3.n, site Siten; 120 V, 10 A, PF 0.9, so 3.24 kW in all.
