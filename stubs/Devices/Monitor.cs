@@ -58,7 +58,6 @@ namespace StandIn
             m_SysConfig = new MSG_SYS_CONFIG { version = CONFIG_VERSION, siteid = f[2], ntpserver = "", loginterval = 1, pretrigcycles = 6 };
             Directory.CreateDirectory(SitePath(f[2]));
             m_Listener = new TcpListener(m_IPAddress, G3Protocol.PORT);
-            m_Listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             m_Listener.Start();
             new Thread(AcceptThread) { IsBackground = true }.Start();
             new Thread(SampleThread) { IsBackground = true }.Start();
