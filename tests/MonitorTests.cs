@@ -298,6 +298,7 @@ namespace MultiView.Tests
             string fetched = Directory.GetFiles(Path.GetTempPath(), "*G3T11_MonSys.log").Single();
             Assert.Equal(File.ReadAllText(MonitorFile(11, "MonSys.log")), File.ReadAllText(fetched));
             Assert.Contains("Sample state 0", File.ReadAllText(fetched));
+            File.Delete(fetched);
         }
     }
 }
