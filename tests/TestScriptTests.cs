@@ -40,6 +40,7 @@ namespace MultiView.Tests
             foreach (IDisposable device in m_Devices)
                 device.Dispose();
             Directory.Delete(m_Dir, true);
+            File.Delete(MainForm.GetMyAppDataFPath("LoadBankSetup.xml"));
         }
 
         private static T Get<T>(object obj, string name)
