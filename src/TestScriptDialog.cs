@@ -32,8 +32,8 @@ namespace Multi_View
         public TestScriptDialog()
         {
             InitializeComponent();
-            if (m_ScriptFPath != "")
-                OpenScript(m_ScriptFPath);
+            m_TestScriptFile = null;
+            m_ScriptFPath = "";
             UpdateButtons();
         }
 
@@ -128,6 +128,7 @@ namespace Multi_View
                 labRunStatus.Text = "Not completed: " + testscriptfile.currtestname + " - " +
                     testscriptfile.currtestpointname + " started " + testscriptfile.currtesttime.ToString();
             RefreshTestsList();
+            UpdateButtons();
         }
 
         /// <summary>
@@ -188,8 +189,6 @@ namespace Multi_View
             butOpen.Enabled = !running;
             butNew.Enabled = !running;
             butEdit.Enabled = m_TestScriptFile != null;
-            listTests.Enabled = !running;
-            listTestPoints.Enabled = !running;
             butRun.Enabled = !running && GetSelectedTestPoint() != null;
             butComplete.Enabled = running;
         }
@@ -203,7 +202,6 @@ namespace Multi_View
             if (f.ShowDialog(this) != DialogResult.OK)
                 return;
             OpenScript(f.FileName);
-            UpdateButtons();
         }
 
         private void butNew_Click(object sender, EventArgs e)
@@ -214,7 +212,6 @@ namespace Multi_View
             if (dlg.ShowDialog(this) != DialogResult.OK)
                 return;
             OpenScript(dlg.m_DestScriptPath);
-            UpdateButtons();
         }
 
         private void butEdit_Click(object sender, EventArgs e)
@@ -446,7 +443,6 @@ namespace Multi_View
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
-            m_ReadOnlyMode = false;
         }
     }
 }
