@@ -61,7 +61,7 @@ namespace Multi_View
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "ExportStatusDialog";
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Export";
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -17,8 +17,9 @@ namespace Multi_View
         }
 
         /// <summary>
-        /// Writes the visible columns' captions, then one line per row (group rows too) with the
-        /// values as the grid displays them.
+        /// Writes the shown columns' captions, then one line per row (group rows too) with the
+        /// values as the grid displays them. Columns of width 0 are hidden ones, and a value of
+        /// Single.MaxValue is shown as a blank cell.
         /// </summary>
         public void ExportFile(string path, C1FlexGrid grid)
         {
@@ -28,20 +29,24 @@ namespace Multi_View
                 int rows = 0;
                 using (StreamWriter sw = new StreamWriter(path))
                 {
+                    List<int> cols = new List<int>();
                     List<string> fields = new List<string>();
                     for (int c = 0; c < grid.Cols.Count; c++)
                     {
-                        if (grid.Cols[c].Visible)
+                        if (grid.Cols[c].Visible && grid.Cols[c].Width > 0)
+                        {
+                            cols.Add(c);
                             fields.Add(CsvField(grid.Cols[c].Caption));
+                        }
                     }
                     sw.WriteLine(string.Join(",", fields));
                     for (int r = grid.Rows.Fixed; r < grid.Rows.Count; r++)
                     {
                         fields.Clear();
-                        for (int c = 0; c < grid.Cols.Count; c++)
+                        foreach (int c in cols)
                         {
-                            if (grid.Cols[c].Visible)
-                                fields.Add(CsvField(grid.GetDataDisplay(r, c)));
+                            object val = grid.Rows[r][c];
+                            fields.Add((val is float && (float)val == Single.MaxValue) ? "" : CsvField(grid.GetDataDisplay(r, c)));
                         }
                         sw.WriteLine(string.Join(",", fields));
                         rows++;

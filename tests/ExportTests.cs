@@ -139,13 +139,10 @@ namespace MultiView.Tests
             return parent.Controls.OfType<Button>().FirstOrDefault(b => b.Text == text);
         }
 
-        // A line of the grid's visible columns as it shows them (row 0: the captions), as a CSV line.
-        private string GridLine(int row)
+        private List<string> ShownCaptions()
         {
             C1FlexGrid grid = Field<C1FlexGrid>("gridMultiView");
-            return Ui.Run(() => string.Join(",", Enumerable.Range(0, grid.Cols.Count).Where(c => grid.Cols[c].Visible)
-                .Select(c => grid.GetDataDisplay(row, c))
-                .Select(f => (f.IndexOfAny(new[] { ',', '"', '\n' }) < 0) ? f : "\"" + f.Replace("\"", "\"\"") + "\"")));
+            return Ui.Run(() => Enumerable.Range(0, grid.Cols.Count).Where(c => grid.Cols[c].Visible && grid.Cols[c].Width > 0).Select(c => grid.Cols[c].Caption).ToList());
         }
 
         [Fact]
@@ -154,8 +151,8 @@ namespace MultiView.Tests
             Open(11, 12);
             foreach (int n in new[] { 11, 12 })
                 Assert.Equal(G3Commands.ReturnCodes.SUCCESS, new G3Commands().SetSampleState("127.0.5." + n, 0));
-            Assert.True(Ui.WaitFor(() => GridLine(GridRow(11)).Contains("Halted") && GridLine(GridRow(12)).Contains("Halted")));
-            Thread.Sleep(1200);
+            C1FlexGrid grid = Field<C1FlexGrid>("gridMultiView");
+            Assert.True(Ui.WaitFor(() => new[] { 11, 12 }.All(n => (string)grid.Rows[GridRow(n)]["Status"] == "Halted")));
 
             string csv = Path.Combine(m_Folder, "grid.csv");
             Ui.Run(() => typeof(MainForm).GetField("m_DestFile", ALL).SetValue(m_View, csv));
@@ -163,13 +160,16 @@ namespace MultiView.Tests
             Form status = WaitForForm(f => f is ExportStatusDialog);
             string told = Ui.Run(() => string.Join(" ", status.Controls.Cast<Control>().OrderBy(c => c.TabIndex).Select(c => c.Text)));
             Ui.Run(() => FindButton(status, "OK").PerformClick());
-            string header = GridLine(0) + Environment.NewLine;
+            List<string> captions = ShownCaptions();
+            string header = string.Join(",", captions.Select(c => c.Contains("\n") ? "\"" + c + "\"" : c)) + Environment.NewLine;
             string text = File.ReadAllText(csv);
             Assert.StartsWith(header, text);
             string[] lines = text.Substring(header.Length).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
             Assert.Contains(lines.Length + " rows exported to: " + csv, told);
-            Assert.Contains(GridLine(GridRow(11)), lines);
-            Assert.Contains(GridLine(GridRow(12)), lines);
+            // A halted monitor's values show as blank cells.
+            string blanks = new string(',', captions.Count - 5);
+            Assert.Contains("False,DLX11,127.0.5.11,Site11,Halted" + blanks, lines);
+            Assert.Contains("False,DLX12,127.0.5.12,Site12,Halted" + blanks, lines);
         }
 
         [Fact]

@@ -86,7 +86,7 @@ namespace G3Live
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "FieldNotesExistsDialog";
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Field Notes Exist";
             this.ResumeLayout(false);
             this.PerformLayout();
