@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -28,6 +29,9 @@ namespace MultiView.Tests
 
         private static void Start()
         {
+            // Every main window checks for updates at the address fixed in the code: in tests that
+            // request goes to a closed port on this machine instead, never off it.
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.7.1:9/");
             ManualResetEvent ready = new ManualResetEvent(false);
             Thread t = new Thread(() =>
             {
