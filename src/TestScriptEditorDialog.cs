@@ -484,12 +484,13 @@ namespace Multi_View
         /// </summary>
         private void listTests_DrawItem(object sender, DrawListViewItemEventArgs e)
         {
-            if (e.Item.Selected)
+            // A colour is set only when it changes: setting it redraws the item under Mono.
+            if (e.Item.Selected && e.Item.BackColor != SystemColors.Highlight)
             {
                 e.Item.ForeColor = SystemColors.HighlightText;
                 e.Item.BackColor = SystemColors.Highlight;
             }
-            else
+            else if (!e.Item.Selected && e.Item.BackColor != listTestPoints.BackColor)
             {
                 e.Item.ForeColor = listTestPoints.ForeColor;
                 e.Item.BackColor = listTestPoints.BackColor;
@@ -845,12 +846,13 @@ namespace Multi_View
 
         private void listTestPoints_DrawItem(object sender, DrawListViewItemEventArgs e)
         {
-            if (e.Item.Selected)
+            // A colour is set only when it changes: setting it redraws the item under Mono.
+            if (e.Item.Selected && e.Item.BackColor != SystemColors.Highlight)
             {
                 e.Item.ForeColor = SystemColors.HighlightText;
                 e.Item.BackColor = SystemColors.Highlight;
             }
-            else
+            else if (!e.Item.Selected && e.Item.BackColor != listTestPoints.BackColor)
             {
                 e.Item.ForeColor = listTestPoints.ForeColor;
                 e.Item.BackColor = listTestPoints.BackColor;
