@@ -127,13 +127,6 @@ namespace MultiView.Tests
             return Ui.Run(() => (T)typeof(MainForm).GetField(name, ALL).GetValue(m_View));
         }
 
-        private static Form WaitForForm(Func<Form, bool> match)
-        {
-            Form found = null;
-            Assert.True(Ui.WaitFor(() => (found = Application.OpenForms.Cast<Form>().FirstOrDefault(match)) != null));
-            return found;
-        }
-
         private static Button FindButton(Control parent, string text)
         {
             return parent.Controls.OfType<Button>().FirstOrDefault(b => b.Text == text);
@@ -157,7 +150,7 @@ namespace MultiView.Tests
             string csv = Path.Combine(m_Folder, "grid.csv");
             Ui.Run(() => typeof(MainForm).GetField("m_DestFile", ALL).SetValue(m_View, csv));
             Post("ExportData");
-            Form status = WaitForForm(f => f is ExportStatusDialog);
+            Form status = Ui.WaitForForm(f => f is ExportStatusDialog);
             string told = Ui.Run(() => string.Join(" ", status.Controls.Cast<Control>().OrderBy(c => c.TabIndex).Select(c => c.Text)));
             Ui.Run(() => FindButton(status, "OK").PerformClick());
             List<string> captions = ShownCaptions();
@@ -184,7 +177,7 @@ namespace MultiView.Tests
             string png = Path.Combine(m_Folder, "grid.png");
             Ui.Run(() => button.LastFileName = png);
             Post("butCapture_Click", button, new PictureButton.PictureButtonEventArgs(PictureButton.SaveType.SaveToFile));
-            Form save = WaitForForm(f => f.Text == "Save As");
+            Form save = Ui.WaitForForm(f => f.Text == "Save As");
             Ui.Run(() => FindButton(save, "Save").PerformClick());
             Assert.True(Ui.WaitFor(() => File.Exists(png) && !Application.OpenForms.Cast<Form>().Contains(save)));
             Size grid = Ui.Run(() => Field<C1FlexGrid>("gridMultiView").CreateImage().Size);
@@ -200,7 +193,7 @@ namespace MultiView.Tests
         {
             m_Latest = "1.06";
             Open();
-            Form update = WaitForForm(f => f is UpdateAvailDialog);
+            Form update = Ui.WaitForForm(f => f is UpdateAvailDialog);
             Ui.Run(() => FindButton(update, "OK").PerformClick());
             Assert.True(Ui.WaitFor(() => !update.Visible));
 
@@ -236,7 +229,7 @@ namespace MultiView.Tests
 
                 Registry.SetValue(MainForm.LiveViewKey, "ExePath", script + ".missing");
                 Post("LaunchLiveView_Click", null, EventArgs.Empty);
-                Form error = WaitForForm(f => f.Text == "Error");
+                Form error = Ui.WaitForForm(f => f.Text == "Error");
                 Assert.NotNull(Ui.Run(() => FindButton(error, "Help")));
                 Ui.Run(() => error.Close());
             }

@@ -119,22 +119,15 @@ namespace MultiView.Tests
             Ui.Run(() => m_Main.BeginInvoke(handler));
         }
 
-        private static Form WaitForForm(Func<Form, bool> match)
-        {
-            Form found = null;
-            Assert.True(Ui.WaitFor(() => (found = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f))) != null));
-            return found;
-        }
-
         private static T WaitForForm<T>() where T : Form
         {
-            return (T)WaitForForm(f => f is T);
+            return (T)Ui.WaitForForm(f => f is T);
         }
 
         // The message of an open message box (the runtime's own message box window), and closes it.
         private static string TakeMessageBox(string caption)
         {
-            Form box = WaitForForm(f => f.Text == caption);
+            Form box = Ui.WaitForForm(f => f.Text == caption);
             return Ui.Run(() =>
             {
                 string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);

@@ -80,13 +80,6 @@ namespace MultiView.Tests
             return Enumerable.Range(1, grid.Rows.Count - 1).FirstOrDefault(r => grid.Rows[r].IsNode && (string)grid.Rows[r]["Group"] == group);
         }
 
-        private static Form WaitForForm(Func<Form, bool> match)
-        {
-            Form found = null;
-            Assert.True(Ui.WaitFor(() => (found = Application.OpenForms.Cast<Form>().FirstOrDefault(match)) != null));
-            return found;
-        }
-
         [Fact]
         public void Refresh_ListsEachMonitorWithItsAddressAndSite()
         {
@@ -177,7 +170,7 @@ namespace MultiView.Tests
                 typeof(MainForm).GetField("m_RightMouseRow", ALL).SetValue(m_View, row);
                 m_View.BeginInvoke((Action)(() => typeof(MainForm).GetMethod("AddToNewGroup_Click", ALL).Invoke(m_View, new object[] { null, EventArgs.Empty })));
             });
-            Form prompt = WaitForForm(f => f is Multi_View.PromptForGroupDialog);
+            Form prompt = Ui.WaitForForm(f => f is Multi_View.PromptForGroupDialog);
             Ui.Run(() =>
             {
                 prompt.Controls.Find("txtNewGroup", true)[0].Text = "Bay 5";
@@ -212,7 +205,7 @@ namespace MultiView.Tests
             Assert.EndsWith(" *** Error *** second line", lines[1]);
 
             Ui.Run(() => m_View.BeginInvoke((Action)(() => typeof(MainForm).GetMethod("butClearLog_Click", ALL).Invoke(m_View, new object[] { null, EventArgs.Empty }))));
-            Form box = WaitForForm(f => f.Text == "Clear Log?");
+            Form box = Ui.WaitForForm(f => f.Text == "Clear Log?");
             Ui.Run(() => box.DialogResult = DialogResult.OK);
             Assert.True(Ui.WaitFor(() => logs.Text == ""));
             Assert.Equal("", File.ReadAllText(logfile));

@@ -111,18 +111,11 @@ namespace MultiView.Tests
             return Text("txtLogs");
         }
 
-        private static Form WaitForForm(Func<Form, bool> match)
-        {
-            Form found = null;
-            Assert.True(Ui.WaitFor(() => (found = Application.OpenForms.Cast<Form>().FirstOrDefault(match)) != null));
-            return found;
-        }
-
         // Runs the handler, closes the message box it shows with that caption, and waits for the log to tell logged.
         private void ClickThroughMessage(string handler, string caption, string logged)
         {
             Ui.Run(() => m_View.BeginInvoke((Action)(() => Invoke(handler, null, EventArgs.Empty))));
-            Form box = WaitForForm(f => f.Text == caption);
+            Form box = Ui.WaitForForm(f => f.Text == caption);
             Ui.Run(() => box.Close());
             Assert.True(Ui.WaitFor(() => LogText().Contains(logged)), LogText());
         }
@@ -238,7 +231,7 @@ namespace MultiView.Tests
             string setup = Path.Combine(m_Folder, "test.RxSetup");
             File.WriteAllText(setup, "devtype=1\nloginterval=2\nntpserver=127.0.2.250\novervolts=300\n");
             Ui.Run(() => m_View.BeginInvoke((Action)(() => Invoke("butNewSite_Click", null, EventArgs.Empty))));
-            Multi_View.NewSiteDialog dlg = (Multi_View.NewSiteDialog)WaitForForm(f => f is Multi_View.NewSiteDialog);
+            Multi_View.NewSiteDialog dlg = (Multi_View.NewSiteDialog)Ui.WaitForForm(f => f is Multi_View.NewSiteDialog);
             Ui.Run(() =>
             {
                 ((TextBox)typeof(Multi_View.NewSiteDialog).GetField("txtSiteID", ALL).GetValue(dlg)).Text = "NewSite9";
@@ -273,14 +266,14 @@ namespace MultiView.Tests
             Click("butStop_Click");
             Directory.CreateDirectory(MonitorFile(10, "Used"));
             Ui.Run(() => m_View.BeginInvoke((Action)(() => Invoke("butNewSite_Click", null, EventArgs.Empty))));
-            Multi_View.NewSiteDialog dlg = (Multi_View.NewSiteDialog)WaitForForm(f => f is Multi_View.NewSiteDialog);
+            Multi_View.NewSiteDialog dlg = (Multi_View.NewSiteDialog)Ui.WaitForForm(f => f is Multi_View.NewSiteDialog);
             Ui.Run(() =>
             {
                 ((TextBox)typeof(Multi_View.NewSiteDialog).GetField("txtSiteID", ALL).GetValue(dlg)).Text = "Used";
                 dlg.m_SetupFPath = "";
                 typeof(Multi_View.NewSiteDialog).GetMethod("butOK_Click", ALL).Invoke(dlg, new object[] { null, EventArgs.Empty });
             });
-            Form box = WaitForForm(f => f.Text == "Error");
+            Form box = Ui.WaitForForm(f => f.Text == "Error");
             Ui.Run(() => box.Close());
             Assert.True(Ui.WaitFor(() => LogText().Contains("G3T10: This Site ID already exists.")), LogText());
             Assert.Equal("Site10", Row(10)["SiteID"]);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using System.Windows.Forms;
@@ -55,6 +56,14 @@ namespace MultiView.Tests
         public static void Run(Action a)
         {
             Marshal().Invoke(a);
+        }
+
+        // Waits until a form that matches is open and visible, and gives it.
+        public static Form WaitForForm(Func<Form, bool> match)
+        {
+            Form found = null;
+            Assert.True(WaitFor(() => (found = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f))) != null));
+            return found;
         }
 
         // Waits, with the UI thread free, until cond (checked on the UI thread) holds or the time is up.
