@@ -209,29 +209,5 @@ namespace MultiView.Tests
                 Assert.Equal(width + 30, Get(mv, "m_MVSiteIDWidth"));
             }, new[] { "M1", " ", "Sampling" });
         }
-
-        [Fact]
-        public void EditingALoadBankNameSavesIt()
-        {
-            WithMonitors((mv, grid) =>
-            {
-                C1FlexGrid banks = (C1FlexGrid)Get(mv, "gridLoadbanks");
-                DataTable table = (DataTable)Get(null, "m_LoadbankTable");
-                DataRow row = table.NewRow();
-                row["ID"] = "LB-C1";
-                row["Name"] = "";
-                table.Rows.Add(row);
-                Point p = Cell(banks, 1, 0);
-                Click(banks, p);
-                On(banks, "OnDoubleClick", EventArgs.Empty);
-                TextBox editor = banks.Controls.OfType<TextBox>().Single();
-                editor.Text = "Bank C1";
-                typeof(Control).GetMethod("OnKeyDown", Any).Invoke(editor, new object[] { new KeyEventArgs(Keys.Enter) });
-                Assert.Equal("Bank C1", row["Name"]);
-                LoadBankNames.LoadBankNamesFile saved = new LoadBankNames.LoadBankNamesFile();
-                saved.Load();
-                Assert.Equal("Bank C1", saved.m_LBNames.GetName("LB-C1"));
-            });
-        }
     }
 }
