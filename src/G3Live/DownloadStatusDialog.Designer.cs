@@ -117,6 +117,7 @@ namespace G3Live
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Download Status";
+			this.Shown += new System.EventHandler(this.DownloadStatusDialog_Shown);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 

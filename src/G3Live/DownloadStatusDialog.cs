@@ -851,8 +851,7 @@ namespace G3Live
 	    public static String COMM_ERROR = "Multi-View has failed to communicate with the monitor.\nPlease check your ethernet or WiFi connection and try again.";
 
 	    /// <summary>
-	    /// Stores the target and starts the download on a new foreground thread. That thread keeps
-	    /// the process alive until it returns.
+	    /// Stores the target. The download starts once the dialog is shown.
 	    /// </summary>
 	    public void Launch(string ipaddr, string systemid, string siteid, string destpath)
         {
@@ -864,11 +863,17 @@ namespace G3Live
             // activate buttons
             butCancel.Enabled = true;
             butOK.Enabled = false;
+        }
 
-            //start thread
+        /// <summary>
+        /// Starts the download on a new foreground thread once the window is there, on each
+        /// showing, so that the thread's Invoke calls find it. That thread keeps the process alive
+        /// until it returns.
+        /// </summary>
+        private void DownloadStatusDialog_Shown(object sender, EventArgs e)
+        {
             Thread t = new Thread(DownloadThread);
             t.Start();
-
         }
 
         #endregion
