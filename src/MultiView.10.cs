@@ -92,8 +92,8 @@ namespace Multi_View
         }
 
         /// <summary>
-        /// Adds the monitor's row under the group. A row already there gets the new site and status
-        /// and -2 is returned. A monitor new to the default group also gets its saved groups' rows.
+        /// Adds the monitor's row under the group. A row already there gets the new address, site and
+        /// status and -2 is returned. A monitor new to the default group also gets its saved groups' rows.
         /// </summary>
         private int AddLocMonitor(string monid, string group, Int64 ipaddr, string siteid, string status)
         {
@@ -108,6 +108,8 @@ namespace Multi_View
             {
                 if (((string)row["SystemID"] == monid) && ((string)row["Group"] == group))
                 {
+                    row["IPAddrStr"] = Utils.LongToIP(ipaddr);
+                    row[MV_IPADDR] = ipaddr;
                     row["SiteID"] = siteid;
                     row["Status"] = status;
                     return -2;

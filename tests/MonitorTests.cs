@@ -145,6 +145,20 @@ namespace MultiView.Tests
             });
         }
 
+        // Monitor 12 stops and starts again at a new address, as after a new DHCP lease.
+        [Fact]
+        public void Rescan_MovesAKnownMonitorToItsNewAddressWhereStopReachesIt()
+        {
+            IDisposable monitor = StartMonitor(12);
+            OpenAndSelect(12);
+            monitor.Dispose();
+            m_Monitors.Add(Monitors.Start("127.0.2.13,G3T12,Site12," + Path.Combine(m_Folder, "m12") + ",277,100,0.9,60,2,5"));
+            Click("butRefresh_Click");
+            Assert.True(Ui.WaitFor(() => ((string)Row(12)["IPAddrStr"] == "127.0.2.13") && HasLiveValues(12)));
+            Click("butStop_Click");
+            Assert.True(Ui.WaitFor(() => HasStatus(12, "Halted")));
+        }
+
         [Fact]
         public void StopAndStart_ChangeTheMonitorsSampleState()
         {
