@@ -347,11 +347,10 @@ namespace MultiView.Tests
             OpenMainAndScript(fpath);
             string monsys = Path.Combine(m_Dir, "m1", "MonSys.log");
             File.WriteAllText(Path.Combine(m_Dir, "m1", "named.csv"), "230,50,1,50");
-            Directory.CreateDirectory(Path.Combine(m_Dir, "m1", "sim"));
-            File.WriteAllText(Path.Combine(m_Dir, "m1", "sim", "SimConfig.csv"), "1,2,config.csv\n");
-            File.WriteAllText(Path.Combine(m_Dir, "m1", "sim", "config.csv"), "240,60,1,60");
+            File.WriteAllText(Path.Combine(m_Dir, "m1", "SimConfig.csv"), "1,2,swell.csv\n");
+            File.WriteAllText(Path.Combine(m_Dir, "m1", "swell.csv"), "300,80,0.95,60");
 
-            foreach (string expected in new[] { "Simulator state 3, waveform named.csv", "Simulator state 2, waveform config.csv" })
+            foreach (string expected in new[] { "Simulator state 3, waveform named.csv", "Simulator state 2, waveform swell.csv" })
             {
                 Ui.Run(() => Ctl<Button>(m_Dialog, "butRun").PerformClick());
                 Assert.True(Ui.WaitFor(() => Ctl<Label>(m_Dialog, "labRunStatus").Text.StartsWith("Running")));
@@ -363,9 +362,10 @@ namespace MultiView.Tests
                     List<TestPoint> testpointlist = new List<TestPoint>();
                     TestScriptDialog.GetTestPointList("Test 1", ref testpointlist);
                     testpointlist[0].simfname = "";
-                    m_Main.SetSimFolders("sim");
                 });
             }
+            Assert.True(Ui.WaitFor(() => Math.Abs((float)Row("G3S1")["L1L2Volts"] - 300 * Math.Sqrt(3)) < 1));
+            Assert.DoesNotContain(Ui.Run(() => Application.OpenForms.Cast<Form>().Select(f => f.Text).ToList()), t => t == "Error");
         }
     }
 }

@@ -433,11 +433,12 @@ namespace StandIn
             return 0;
         }
 
-        // The simulator folder's SimConfig.csv: one "start,end,waveform file" line per state change.
+        // The simulator folder's SimConfig.csv, or the monitor folder's while none is set: one
+        // "start,end,waveform file" line per state change.
         private ReturnCodes SimGetConfig(BinaryWriter reply)
         {
             string fpath = Path.Combine(m_Folder, m_SimFolder, SIMCONFIG_FNAME);
-            if ((m_SimFolder == "") || !File.Exists(fpath))
+            if (!File.Exists(fpath))
                 return ReturnCodes.FILE_NOT_FOUND;
             string[][] entries = File.ReadAllLines(fpath).Where(l => l.Trim() != "").Select(l => l.Split(',')).ToArray();
             reply.Write(entries.Length);
