@@ -125,9 +125,10 @@ namespace Multi_View
         {
           // FileMode.Create truncates any existing file, so the whole list is rewritten on every
           // save.
-          FileStream fStreamSave = new FileStream( szFP, FileMode.Create );
-          m_Serializer.Serialize( fStreamSave, m_LBNames );
-          fStreamSave.Close();
+          using( FileStream fStreamSave = new FileStream( szFP, FileMode.Create ) )
+          {
+            m_Serializer.Serialize( fStreamSave, m_LBNames );
+          }
         }
         catch( Exception e )
         {
@@ -163,9 +164,10 @@ namespace Multi_View
         {
           try
           {
-            FileStream fStreamLoad = new FileStream( szFP, FileMode.Open );
-            m_LBNames = (LoadBankNameList)m_Serializer.Deserialize( fStreamLoad );
-            fStreamLoad.Close();
+            using( FileStream fStreamLoad = new FileStream( szFP, FileMode.Open ) )
+            {
+              m_LBNames = (LoadBankNameList)m_Serializer.Deserialize( fStreamLoad );
+            }
           }
           catch( Exception e )
           {

@@ -34,13 +34,13 @@ namespace Multi_View
                 {
                     // FileMode.Create truncates an existing file, so a failure partway through
                     // serialization can leave a shortened file behind.
-                    FileStream writer = new FileStream(fullpath, FileMode.Create);
-                    m_Serializer.Serialize(writer, m_Setup);
-                    // Flush(true) pushes the bytes through to disk before the handle is closed,
-                    // not just out of the stream buffer.
-                    writer.Flush(true);
-                    writer.Close();
-                    writer.Dispose();
+                    using (FileStream writer = new FileStream(fullpath, FileMode.Create))
+                    {
+                        m_Serializer.Serialize(writer, m_Setup);
+                        // Flush(true) pushes the bytes through to disk before the handle is closed,
+                        // not just out of the stream buffer.
+                        writer.Flush(true);
+                    }
                 }
                 catch (System.IO.IOException ex)
                 {
@@ -89,12 +89,13 @@ namespace Multi_View
             }
             try
             {
-                FileStream Reader = new FileStream(fullpath, FileMode.Open);
-                // m_Setup is replaced only when deserialization succeeds, so a failed load keeps
-                // the previous setup.
-                m_Setup = (LoadBankSetupInfo)m_Serializer.Deserialize(Reader);
-                Reader.Close();
-                return 0;
+                using (FileStream Reader = new FileStream(fullpath, FileMode.Open))
+                {
+                    // m_Setup is replaced only when deserialization succeeds, so a failed load keeps
+                    // the previous setup.
+                    m_Setup = (LoadBankSetupInfo)m_Serializer.Deserialize(Reader);
+                    return 0;
+                }
             }
             catch (System.IO.IOException ex)
             {
@@ -113,7 +114,7 @@ namespace Multi_View
                 }
                 return -1;
             }
-            return 0;
+            return -1;
         }
 
         public static void WriteExceptionInfo(Exception ex)

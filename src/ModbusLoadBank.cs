@@ -169,6 +169,7 @@ namespace Multi_View
 
         private bool m_Connected;
         private ModbusVals_t m_ModbusVals;
+        private readonly object m_ModbusValsLock = new object();
         private bool m_ModbusValsValid;
         private bool m_Selected;
 
@@ -436,6 +437,12 @@ namespace Multi_View
                                 }
 
                             }
+                            else
+                            {
+                                // The ID could not be checked: drop the link and try again on the next pass.
+                                m_Connected = false;
+                                m_G3Client.Disconnect();
+                            }
                         }
                     }
                     
@@ -445,7 +452,10 @@ namespace Multi_View
                         if (count >= 0)
                         {
                             // Marshall Message from Byte Array
-                            UpdateModbusVals();
+                            lock (m_ModbusValsLock)
+                            {
+                                UpdateModbusVals();
+                            }
                         }
                         else
                         {
@@ -476,9 +486,12 @@ namespace Multi_View
         }
         public ModbusVals_t GetModbusVals()
         {
-            // This returns a copy of the struct. The uid array inside it is still shared by
-            // reference with this object.
-            return m_ModbusVals;
+            // This returns a copy of the struct, taken while the polling thread is not rewriting
+            // it. The uid array inside it is still shared by reference with this object.
+            lock (m_ModbusValsLock)
+            {
+                return m_ModbusVals;
+            }
 
         }
         public int GetLoadAcceptReject(ref ushort val)
@@ -491,9 +504,9 @@ namespace Multi_View
             int lRet = m_G3Client.ReadModbusRegU16(REGID_LOAD_ACCEPTREJECT, ref age);
             if (lRet >= 0)
             {
-                // The value read back is byte-swapped. The Set methods pass their value through to
-                // the client unswapped.
-                val = SwapByteU16(age);
+                // The client decodes the register's big-endian bytes, as it encodes the values
+                // that the Set methods pass in.
+                val = age;
             }
             return lRet;
         }
@@ -516,7 +529,7 @@ namespace Multi_View
             int lRet = m_G3Client.ReadModbusRegU16(REGID_LOAD_ACCEPTSYNC, ref age);
             if (lRet >= 0)
             {
-                val = SwapByteU16(age);
+                val = age;
             }
             return lRet;
         }
@@ -558,8 +571,8 @@ namespace Multi_View
                 return -1;
             }
             
-            // The resistive load is written unswapped in hundredths; for example 12.5 becomes
-            // 1250. The inductive and capacitive setters byte-swap their value first.
+            // The load is written in hundredths; for example 12.5 becomes 1250. The client puts
+            // it on the wire high word first, as the bank reads it.
             uint mlload = (uint)(resload * 100);
             return m_G3Client.WriteModbusRegU32(REGID_REQ_RESLOAD, mlload);
         }
@@ -580,9 +593,9 @@ namespace Multi_View
             {
                 return -1;
             }
-            // The value is scaled to hundredths and then byte-swapped. A negative float cast to
-            // uint has no defined result in unchecked code.
-            uint mlload = SwapByteU32((uint)(resload * 100));
+            // The value is scaled to hundredths, as the resistive load is. A negative float cast
+            // to uint has no defined result in unchecked code.
+            uint mlload = (uint)(resload * 100);
             return m_G3Client.WriteModbusRegU32(REGID_REQ_INDLOAD, mlload);
         }
         public int SetRequestedCapLoad(float resload)
@@ -591,7 +604,7 @@ namespace Multi_View
             {
                 return -1;
             }
-            uint mlload = SwapByteU32((uint)(resload * 100));
+            uint mlload = (uint)(resload * 100);
             return m_G3Client.WriteModbusRegU32(REGID_REQ_CAPLOAD, mlload);
         }
         public bool LoadActive()
@@ -771,11 +784,18 @@ namespace Multi_View
             // Exit polling thread
             m_ThreadExit = true;
             // Interrupt wakes the thread from its sleep so it can see the exit flag without
-            // waiting out the polling period. The method blocks until the thread has ended.
+            // waiting out the polling period. The method blocks until the thread has ended, then
+            // closes the link it left open, so that Connect can start a new one.
             m_Thread.Interrupt();
             while (m_Thread.IsAlive)
             {
                 System.Threading.Thread.Sleep(10);
+            }
+            m_Thread = null;
+            if (m_Connected)
+            {
+                m_G3Client.Disconnect();
+                m_Connected = false;
             }
         }
 

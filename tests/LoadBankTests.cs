@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using Multi_View;
@@ -224,6 +226,51 @@ namespace MultiView.Tests
         }
 
         [Fact]
+        public void Start_ABankWhoseIDCannotBeReadIsNotPolled()
+        {
+            // Another Modbus device at the bank's address: it answers the measured values (all 0)
+            // and refuses every other read, the ID among them.
+            TcpListener device = new TcpListener(System.Net.IPAddress.Parse("127.0.4.3"), 502);
+            device.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                        using (TcpClient client = device.AcceptTcpClient())
+                        {
+                            NetworkStream stream = client.GetStream();
+                            byte[] req;
+                            while ((req = new BinaryReader(stream).ReadBytes(12)).Length == 12)
+                            {
+                                int count = req[7] == 3 && (req[8] << 8 | req[9]) == 4000 ? req[11] : -1;
+                                byte[] reply = new byte[count < 0 ? 9 : 9 + count * 2];
+                                Array.Copy(req, reply, 4);
+                                reply[5] = (byte)(reply.Length - 6);
+                                reply[6] = req[6];
+                                reply[7] = (byte)(count < 0 ? 0x83 : 3);
+                                reply[8] = (byte)(count < 0 ? 2 : count * 2);
+                                stream.Write(reply, 0, reply.Length);
+                            }
+                        }
+                }
+                catch (Exception)
+                {
+                }
+            }) { IsBackground = true }.Start();
+            try
+            {
+                SaveSetup(480, 100, 100, "127.0.4.3", UID_A);
+                OpenMain();
+                Assert.False(Ui.WaitFor(() => Banks()[0].ModbusValsValid(), 3000));
+            }
+            finally
+            {
+                device.Stop();
+            }
+        }
+
+        [Fact]
         public void Grid_ShowsEachBanksMeasuredValuesAndTheTotals()
         {
             OpenMainWithBanks();
@@ -257,6 +304,19 @@ namespace MultiView.Tests
         }
 
         [Fact]
+        public void Files_AMalformedFileIsNotLoadedAndIsSavedOver()
+        {
+            File.WriteAllText(Multi_View.MultiView.GetMyAppDataFPath("LoadBankSetup.xml"), "<LoadBankSetupInfo>");
+            File.WriteAllText(Multi_View.MultiView.GetMyAppDataFPath("LoadBankNames.xml"), "<LoadBankNameList>");
+            LoadBankSetupFile setup = new LoadBankSetupFile();
+            LoadBankNames.LoadBankNamesFile names = new LoadBankNames.LoadBankNamesFile();
+            Assert.Equal(-1, setup.Load());
+            Assert.Equal(-1, names.Load());
+            Assert.Equal(0, setup.Save());
+            Assert.Equal(0, names.Save());
+        }
+
+        [Fact]
         public void Control_AppliedLoadIsSplitOverTheBanksByCapacity()
         {
             OpenMainWithBanks();
@@ -271,6 +331,19 @@ namespace MultiView.Tests
             Assert.Equal(20f, Cell(UID_B, "MeasKW"));
             Assert.True(Bank(IP_A).BlowerOn() && Bank(IP_A).LoadActive());
             Assert.True(Ui.WaitFor(() => Get<Label>(control, "labAppliedVal").Text == "60" && Get<Label>(m_Main, "labTotKWVal").Text == "60"));
+        }
+
+        [Fact]
+        public void Bank_ReactiveLoadsAndTheAcceptFlagKeepTheirByteOrder()
+        {
+            OpenMainWithBanks();
+            ModbusLoadBank lb = Bank(IP_B);
+            Assert.Equal(0, lb.SetRequestedLoad(10, 5, 2));
+            Assert.Equal(0, lb.SetLoadAcceptReject(1));
+            ushort accept = 0;
+            Assert.Equal(0, lb.GetLoadAcceptReject(ref accept));
+            Assert.Equal(1, accept);
+            Assert.True(Ui.WaitFor(() => lb.GetModbusVals().appkvarl == 5f && lb.GetModbusVals().appkvarc == 2f));
         }
 
         [Fact]
@@ -331,6 +404,17 @@ namespace MultiView.Tests
 
             m_Banks[1] = StandIn.LoadBanks.Start(BANK_B);
             Assert.True(Ui.WaitFor(() => Bank(IP_B).Connected() && Equals(Cell(UID_B, "IPAddrStr"), IP_B)));
+        }
+
+        [Fact]
+        public void Bank_DisconnectClosesTheLinkAndConnectStartsItAgain()
+        {
+            OpenMainWithBanks();
+            ModbusLoadBank lb = Bank(IP_A);
+            lb.Disconnect();
+            Assert.False(lb.Connected());
+            Assert.Equal(0, lb.Connect(IP_A, UID_A));
+            Assert.True(Ui.WaitFor(() => lb.Connected()));
         }
 
         [Fact]
