@@ -231,5 +231,18 @@ namespace MultiView.Tests
             }
             Assert.Equal(zips, Directory.GetFileSystemEntries(Path.Combine(m_Folder, "dl")).OrderBy(f => f));
         }
+
+        [Fact]
+        public void ZipThatCannotBeWritten_KeepsTheDownloadedFiles()
+        {
+            // A folder where the first site's zip goes makes that zip fail.
+            Directory.CreateDirectory(Path.Combine(m_Folder, "dl", "DLX1_Site1.zip"));
+            DownloadDialog dlg = StartDownload(true);
+            Form box = Ui.WaitForForm(f => f.Text == "Error");
+            Ui.Run(() => box.BeginInvoke((Action)box.Close));
+            Assert.Equal("Download - Complete", Finish(dlg));
+            Assert.Equal(SITE_FILES.OrderBy(f => f), Directory.GetFiles(Path.Combine(m_Folder, "dl", "DLX1.temp")).Select(Path.GetFileName).OrderBy(f => f));
+            Assert.True(File.Exists(Path.Combine(m_Folder, "dl", "DLX2_Site2.zip")));
+        }
     }
 }

@@ -825,6 +825,7 @@ namespace G3Live
                     }
                     catch (Exception eioe)
                     {
+                        zipping = false;
                         Console.WriteLine(eioe);
                         MessageBox.Show("Unable to Zip the download folder.\n" + m_DestPath + "\n\n" + eioe.Message, "Error",
                                         MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -833,9 +834,10 @@ namespace G3Live
 
                     try
                     {
-                        // The download folder is deleted even when zipping failed, so the
-                        // downloaded files can be lost.
-                        Directory.Delete(m_DestPath, true);
+                        // The download folder is deleted only once the zip is made, so a
+                        // failed zip keeps the downloaded files.
+                        if (zipping)
+                            Directory.Delete(m_DestPath, true);
                     }
                     catch (Exception eioe)
                     {
