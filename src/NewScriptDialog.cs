@@ -42,9 +42,10 @@ namespace Multi_View
 				return;
 			m_SourceScriptPath = f.FileName;
 			txtSourcePath.Text = m_SourceScriptPath;
-            // Cleared before the load attempt, so a missing file or failed read leaves it false
-            // instead of keeping the previous source's result.
+            // Cleared before the load attempt, so a missing file or failed read leaves the flag
+            // false and no template instead of keeping the previous source's.
             m_ScriptLoaded = false;
+            m_TestScriptFile = null;
             if (System.IO.File.Exists(m_SourceScriptPath)) { 
                 m_TestScriptFile = new TestScriptFile();
                 // Any return of zero or more counts as a successful read.
@@ -92,6 +93,11 @@ namespace Multi_View
 
         private void butCreate_Click(object sender, EventArgs e)
         {
+            if (string.IsNullOrEmpty(m_DestScriptPath))
+            {
+                MessageBox.Show("Please choose a Destination file.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             // Without a loaded template, the written file carries only the description and
             // revision entered here.
             if (m_TestScriptFile == null)
@@ -101,7 +107,11 @@ namespace Multi_View
 	        // Read at click time, so edits made after loading a template override its values.
 	        m_TestScriptFile.desc = txtScriptDesc.Text;
 	        m_TestScriptFile.rev = txtScriptRev.Text;
-            TestScriptDialog.WriteTestScriptFile(m_DestScriptPath, m_TestScriptFile);
+            if (TestScriptDialog.WriteTestScriptFile(m_DestScriptPath, m_TestScriptFile) < 0)
+            {
+                MessageBox.Show("Unable to write Test Script file:\r\n" + m_DestScriptPath, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
 
 	        this.DialogResult = DialogResult.OK;
             this.Close();

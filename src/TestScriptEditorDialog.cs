@@ -260,8 +260,9 @@ namespace Multi_View
         }
 
         /// <summary>
-        /// The copy is inserted directly below its source as "Copy of &lt;name&gt;", with each test
-        /// point built through the TestPoint copy constructor.
+        /// The copy is inserted directly below its source as "Copy of &lt;name&gt;" ("Copy of Copy of
+        /// &lt;name&gt;" and so on while that name is taken), with each test point built through the
+        /// TestPoint copy constructor.
         /// </summary>
         private void CopyTest(int idx)
         {
@@ -273,6 +274,9 @@ namespace Multi_View
             TestScriptDialog.GetTestList(ref testlist);
             newtestobj = new Test();
             newtestobj.name = "Copy of " + testlist[idx].name;
+            // Test names are the lookup key, so a name already in the list gets one more prefix.
+            while (testlist.Exists(t => t.name == newtestobj.name))
+                newtestobj.name = "Copy of " + newtestobj.name;
             foreach (TestPoint tp in testlist[idx].testpointlist)
             {
                 newtestpointobj = new TestPoint(tp);

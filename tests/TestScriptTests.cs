@@ -367,5 +367,41 @@ namespace MultiView.Tests
             Assert.True(Ui.WaitFor(() => Math.Abs((float)Row("G3S1")["L1L2Volts"] - 300 * Math.Sqrt(3)) < 1));
             Assert.DoesNotContain(Ui.Run(() => Application.OpenForms.Cast<Form>().Select(f => f.Text).ToList()), t => t == "Error");
         }
+
+        [Fact]
+        public void CreateWithoutDestinationAsksForOneAndKeepsTheDialogOpen()
+        {
+            OpenDialog(WriteScript("current", new TestScriptFile()));
+            NewScriptDialog dlg = OpenModal<NewScriptDialog>("butNew");
+            Ui.Run(() => dlg.BeginInvoke((Action)(() => Ctl<Button>(dlg, "butCreate").PerformClick())));
+            Assert.Equal("Please choose a Destination file.", TakeMessageBox("Error"));
+            Assert.True(Ui.Run(() => dlg.Visible));
+        }
+
+        [Fact]
+        public void CopyingATestTwiceGivesEachCopyItsOwnName()
+        {
+            TestScriptFile tsf = new TestScriptFile();
+            Test t = new Test();
+            t.name = "Transfer";
+            t.testpointlist.Add(new TestPoint { name = "Open" });
+            tsf.testlist.Add(t);
+            string fpath = WriteScript("copy", tsf);
+            OpenDialog(fpath);
+
+            TestScriptEditorDialog editor = OpenModal<TestScriptEditorDialog>("butEdit");
+            for (int i = 0; i < 2; i++)
+            {
+                Ui.Run(() => Ctl<ListView>(editor, "listTests").Items[0].Selected = true);
+                Ui.Run(() => editor.BeginInvoke((Action)(() => Ctl<Button>(editor, "butCopyTest").PerformClick())));
+                Form box = Ui.WaitForForm(f => f.Text == "Copy Test?");
+                Ui.Run(() => box.DialogResult = DialogResult.OK);
+                Assert.True(Ui.WaitFor(() => Ctl<ListView>(editor, "listTests").Items.Count == i + 2));
+            }
+            Ui.Run(() => Ctl<Button>(editor, "butOK").PerformClick());
+            Assert.True(Ui.WaitFor(() => !editor.Visible));
+            List<string> names = Read(fpath).testlist.Select(x => x.name).ToList();
+            Assert.Equal(3, names.Distinct().Count());
+        }
     }
 }
