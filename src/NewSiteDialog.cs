@@ -58,6 +58,7 @@ namespace Multi_View
                 Microsoft.Win32.Registry.SetValue(MultiView.ProgKey, SETUP_PATH_KEY, sf);
                 txtSetupFPath.Text = sf;
             }
+            ofd.Dispose();
         }
 
         //-------------------------------------------------------

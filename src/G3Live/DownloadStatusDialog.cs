@@ -310,8 +310,12 @@ namespace G3Live
             List<SitePrep.FieldNotesLogFile.FieldNote> fnl1 = new List<SitePrep.FieldNotesLogFile.FieldNote>();
             List<SitePrep.FieldNotesLogFile.FieldNote> fnl2 = new List<SitePrep.FieldNotesLogFile.FieldNote>();
             SitePrep.FileHeader hdr = new SitePrep.FileHeader();
-            SitePrep.FieldNotesLogFile.ImportFieldNotes(fpath1, ref hdr, fnl1);
-            SitePrep.FieldNotesLogFile.ImportFieldNotes(fpath2, ref hdr, fnl2);
+            // A local file that cannot be read, or a downloaded one, fails the merge rather than
+            // overwrite the local notes with only part of them.
+            if (File.Exists(fpath1) && !SitePrep.FieldNotesLogFile.ImportFieldNotes(fpath1, ref hdr, fnl1))
+                return false;
+            if (!SitePrep.FieldNotesLogFile.ImportFieldNotes(fpath2, ref hdr, fnl2))
+                return false;
 
             // iterate through list2, inserting into 1
             for (int i2 = 0; i2 < fnl2.Count; i2++)
@@ -363,7 +367,7 @@ namespace G3Live
 	    /// <summary>
 	    /// The notes are first downloaded to the temp name. The user is asked only when a local
 	    /// copy exists, differs from it, and no earlier "always" choice was made. The temp file is
-	    /// then merged into or copied over the real one, and deleted.
+	    /// then merged into or copied over the real one, and deleted; a failed merge keeps it.
 	    /// </summary>
 	    public bool DownloadFieldNotes(ref G3Client g3c, string siteid, string destpath, ref string errtxt)
 	    {
@@ -402,7 +406,11 @@ namespace G3Live
 	        }
 	        if (merge || DownloadDialog.m_FNAlwaysMerge)
 	        {
-	            MergeFieldNotes(fpath, fpath2, fpath);
+	            if (!MergeFieldNotes(fpath, fpath2, fpath))
+	            {
+	                errtxt = "Unable to merge the Field Notes.\n" + fpath;
+	                return false;
+	            }
 	        }
 	        else
 	        {
