@@ -317,7 +317,6 @@ namespace Multi_View
                 overwriteAll = m_StatusDlg.OverwriteAll();
                 createFolder = m_StatusDlg.CreateFolder();
             }
-            m_StatusDlg.Dispose();
             // Refreshes the free space after the download.
             UpdateAvail();
         }
