@@ -779,7 +779,7 @@ namespace Multi_View
 						// counts as expired.
 						int caldays = (Convert.ToDateTime(caldate) - DateTime.Today).Days;
 						if (caldays <= 0) cellcolor = Color.Red;
-						else if (caldays < COL_LBALARM_STATUS) cellcolor = Color.Yellow;
+						else if (caldays < CALEXP_WARN_DAYS) cellcolor = Color.Yellow;
 					}
 				}
 				e.Handled = true;

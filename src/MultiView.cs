@@ -98,6 +98,8 @@ namespace Multi_View
         /// Display refresh interval in milliseconds.
         /// </summary>
         private const int DISPVALS_POLL_RATE_MS = 500;
+        // A calibration date fewer than this many days ahead is painted yellow.
+        private const int CALEXP_WARN_DAYS = 15;
 
         private const int COL_SYSTEMID = 1;
         private const int COL_STATUS = 4;
