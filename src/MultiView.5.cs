@@ -23,9 +23,9 @@ namespace Multi_View
         /// </summary>
         private void gridMultiView_DoubleClick(object sender, EventArgs e)
         {
-            // The current row can equal Rows.Count when the grid is empty or rows were just
-            // removed, so indexing would throw; stop here.
-            if (gridMultiView.Row >= gridMultiView.Rows.Count)
+            // The current row can be -1 or equal Rows.Count when the grid is empty or rows were
+            // just removed, so indexing would throw; stop here.
+            if ((gridMultiView.Row < 0) || (gridMultiView.Row >= gridMultiView.Rows.Count))
                 return;
             if (gridMultiView.Rows[gridMultiView.Row].IsNode)
             {

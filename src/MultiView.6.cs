@@ -758,9 +758,9 @@ namespace Multi_View
             }
 
             HitTestInfo ht = gridLoadbanks.HitTest(e.X, e.Y);
-            // Only left clicks on the alarm status column, below the header row, open the alarm
+            // Only left clicks on the alarm status column of a load bank row open the alarm
             // dialog. The IP address is read from column 2 of the current row.
-            if ((ht.Row == 0) || (ht.Column != COL_LBALARM_STATUS))
+            if ((ht.Row <= 0) || (ht.Column != COL_LBALARM_STATUS))
             {
                 return;
             }

@@ -209,5 +209,27 @@ namespace MultiView.Tests
                 Assert.Equal(width + 30, Get(mv, "m_MVSiteIDWidth"));
             }, new[] { "M1", " ", "Sampling" });
         }
+
+        [Fact]
+        public void DoubleClickWithNoCurrentRowDoesNothing()
+        {
+            WithMonitors((mv, grid) =>
+            {
+                // An empty or freshly reloaded grid has no current row.
+                grid.Row = -1;
+                Assert.Null(Record.Exception(() => On(grid, "OnDoubleClick", EventArgs.Empty)));
+            });
+        }
+
+        [Fact]
+        public void ClickBelowTheLoadBankRowsInTheAlarmColumnOpensNoDialog()
+        {
+            WithMonitors((mv, grid) =>
+            {
+                C1FlexGrid banks = (C1FlexGrid)Get(mv, "gridLoadbanks");
+                Point last = Cell(banks, banks.Rows.Count - 1, 15);
+                Assert.Null(Record.Exception(() => Click(banks, new Point(last.X, last.Y + banks.Rows[banks.Rows.Count - 1].Height))));
+            });
+        }
     }
 }
