@@ -944,9 +944,8 @@ namespace Multi_View
                 }
             }
             List<Task> tasks = new List<Task>();
-            // The accept/reject commands run on a pool thread and are not awaited. The retstat
-            // returned below reflects only the SetRequestedLoad loop, and the lambda may still be
-            // writing to it.
+            // The accept/reject commands run on a pool thread and are waited for, so the retstat
+            // returned below also reflects the first failed accept.
             tasks.Add(Task.Run(async () => {foreach (var lb in m_LoadbankList)
                 {
                     retstat = lb.SetLoadAcceptReject(1);
@@ -955,6 +954,7 @@ namespace Multi_View
                         break;
                     }
                 }}));  
+            Task.WaitAll(tasks.ToArray());
             return retstat;
         }
 

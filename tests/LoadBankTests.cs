@@ -359,5 +359,19 @@ namespace MultiView.Tests
             Assert.Equal("Unable to read the ID of the Load Bank at 127.0.4.9.", TakeMessageBox("Read ID"));
             Assert.Equal("", Ui.Run(() => Get<TextBox>(setup, "edUID").Text));
         }
+
+        [Fact]
+        public void ApplyLoad_ReturnsOnceTheBanksHaveAcceptedTheLoad()
+        {
+            OpenMainWithBanks();
+            G3Live.G3Client client = new G3Live.G3Client(IP_B);
+            Assert.Equal(0, client.ConnectModbus());
+            uint applied = 0;
+            Assert.True(Multi_View.MultiView.ApplyLoad(60) >= 0);
+            // The applied kW register (4051, in hundredths of a kW) of the 50 kW bank.
+            Assert.Equal(0, client.ReadModbusRegU32(4051, ref applied));
+            client.Disconnect();
+            Assert.Equal(2000u, applied);
+        }
     }
 }
