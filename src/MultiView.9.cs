@@ -264,12 +264,13 @@ namespace Multi_View
                 {
                     try
                     {
-                        FileStream file = new FileStream(fpath, FileMode.Open);
-                        // On success this replaces the caller's list with a new object. Anything
-                        // still holding the old MonitorGroupList instance will not see the loaded
-                        // groups.
-                        mglist = (MonitorGroupList)m_Serializer.Deserialize(file);
-                        file.Close();
+                        using (FileStream file = new FileStream(fpath, FileMode.Open))
+                        {
+                            // On success this replaces the caller's list with a new object. Anything
+                            // still holding the old MonitorGroupList instance will not see the loaded
+                            // groups.
+                            mglist = (MonitorGroupList)m_Serializer.Deserialize(file);
+                        }
                         Flush(ref mglist); // remove any empty groups / monitors
                     }
                     catch (Exception ex)

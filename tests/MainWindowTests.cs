@@ -252,5 +252,16 @@ namespace MultiView.Tests
                 Assert.Equal(2, Rows(9).Count());
             });
         }
+
+        [Fact]
+        public void CorruptGroupFile_FailsToLoadAndCanThenBeSaved()
+        {
+            string groupfile = MainForm.GetMyAppDataFPath("GroupDefs.xml");
+            File.WriteAllText(groupfile, "<MonitorGroupList><broken");
+            MainForm.MonitorGroupList groups = new MainForm.MonitorGroupList();
+            Assert.Equal(-1, MainForm.MVGroupDefFile.Load(groupfile, ref groups));
+            Assert.Equal(0, MainForm.MVGroupDefFile.Save(groupfile, groups));
+            Assert.Equal(0, MainForm.MVGroupDefFile.Load(groupfile, ref groups));
+        }
     }
 }
