@@ -28,7 +28,7 @@ namespace Multi_View
             {
                 Registry.SetValue(ProgKey, MV_WIDTH, 0);
             }
-            m_Width = (int)(Registry.GetValue(ProgKey, MV_WIDTH, 2));
+            m_Width = (int)(Registry.GetValue(ProgKey, MV_WIDTH, 0));
             if (Registry.GetValue(ProgKey, MV_HEIGHT, 0) == null)
             {
                 Registry.SetValue(ProgKey, MV_HEIGHT, 0);

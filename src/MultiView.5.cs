@@ -283,9 +283,9 @@ Then launch Live-View to complete installation.", "Error",
             }
             catch (Exception e2)
             {
-                // Finds the no-program-linked case by matching the exception message text, which
-                // depends on the Windows display language.
-                if (e2.Message == "No application is associated with the specified file for this operation")
+                // Finds the no-program-linked case by its Windows error code (1155,
+                // ERROR_NO_ASSOCIATION), which does not depend on the display language.
+                if ((e2 as System.ComponentModel.Win32Exception)?.NativeErrorCode == 1155)
                 {
                     Process.Start("C:\\WINDOWS\\system32\\rundll32.exe",
                         " C:\\WINDOWS\\system32\\shell32.dll, OpenAs_RunDLL " + m_LogFileFPath);
@@ -639,13 +639,13 @@ Then launch Live-View to complete installation.", "Error",
             G3Commands g3commands = new G3Commands();
             G3Commands.ReturnCodes retval;
             retval = g3commands.ReadMonSysLog(g3Client, fpath);
-            // After a failed read the client is disconnected here and then again below, and the
-            // code still tries to open whatever file exists.
+            // After a failed read the client is disconnected and the error shown; no file is opened.
             if (retval != 0)
             {
                 g3Client.Disconnect();
                 MessageBox.Show(G3Commands.GetErrString(retval),
                     "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
             g3Client.Disconnect();
             try
@@ -656,7 +656,7 @@ Then launch Live-View to complete installation.", "Error",
             {
                 // If no program is linked to the file type, the Windows "Open with" dialog is
                 // shown so the user can choose one.
-                if (e2.Message == "No application is associated with the specified file for this operation")
+                if ((e2 as System.ComponentModel.Win32Exception)?.NativeErrorCode == 1155)
                 {
                     Process.Start("C:\\WINDOWS\\system32\\rundll32.exe",
                         " C:\\WINDOWS\\system32\\shell32.dll, OpenAs_RunDLL " + fpath);

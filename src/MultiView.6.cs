@@ -30,10 +30,12 @@ namespace Multi_View
             string page = "";
             try// To read from the Web page
             {
-                System.Net.WebClient client = new System.Net.WebClient();
-                System.IO.Stream data = client.OpenRead(urlAddress);
-                System.IO.StreamReader reader = new System.IO.StreamReader(data);
-                page = reader.ReadToEnd();
+                using (System.Net.WebClient client = new System.Net.WebClient())
+                using (System.IO.Stream data = client.OpenRead(urlAddress))
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(data))
+                {
+                    page = reader.ReadToEnd();
+                }
             }
             catch (System.Net.WebException expt)
             {
@@ -120,6 +122,7 @@ namespace Multi_View
         private void MultiView_Shown(object sender, EventArgs e)
         {
             Thread verthr = new Thread(VersionCheckThread);
+            verthr.IsBackground = true;
             verthr.Start();
         }
         #endregion.
@@ -127,8 +130,11 @@ namespace Multi_View
         #region butCapture_Click()
         private void butCapture_Click(object sender, PictureButton.PictureButtonEventArgs e)
         {
-            Bitmap bitmap = new Bitmap(gridMultiView.CreateImage());
-            butCapture.SaveBitmap(bitmap, e.SavingType);
+            using (Image image = gridMultiView.CreateImage())
+            {
+                Bitmap bitmap = new Bitmap(image);
+                butCapture.SaveBitmap(bitmap, e.SavingType);
+            }
         }
         #endregion.
 
