@@ -30,10 +30,12 @@ namespace Multi_View
             string page = "";
             try// To read from the Web page
             {
-                System.Net.WebClient client = new System.Net.WebClient();
-                System.IO.Stream data = client.OpenRead(urlAddress);
-                System.IO.StreamReader reader = new System.IO.StreamReader(data);
-                page = reader.ReadToEnd();
+                using (System.Net.WebClient client = new System.Net.WebClient())
+                using (System.IO.Stream data = client.OpenRead(urlAddress))
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(data))
+                {
+                    page = reader.ReadToEnd();
+                }
             }
             catch (System.Net.WebException expt)
             {
@@ -120,6 +122,7 @@ namespace Multi_View
         private void MultiView_Shown(object sender, EventArgs e)
         {
             Thread verthr = new Thread(VersionCheckThread);
+            verthr.IsBackground = true;
             verthr.Start();
         }
         #endregion.
@@ -127,8 +130,11 @@ namespace Multi_View
         #region butCapture_Click()
         private void butCapture_Click(object sender, PictureButton.PictureButtonEventArgs e)
         {
-            Bitmap bitmap = new Bitmap(gridMultiView.CreateImage());
-            butCapture.SaveBitmap(bitmap, e.SavingType);
+            using (Image image = gridMultiView.CreateImage())
+            {
+                Bitmap bitmap = new Bitmap(image);
+                butCapture.SaveBitmap(bitmap, e.SavingType);
+            }
         }
         #endregion.
 
@@ -758,9 +764,9 @@ namespace Multi_View
             }
 
             HitTestInfo ht = gridLoadbanks.HitTest(e.X, e.Y);
-            // Only left clicks on the alarm status column, below the header row, open the alarm
+            // Only left clicks on the alarm status column of a load bank row open the alarm
             // dialog. The IP address is read from column 2 of the current row.
-            if ((ht.Row == 0) || (ht.Column != COL_LBALARM_STATUS))
+            if ((ht.Row <= 0) || (ht.Column != COL_LBALARM_STATUS))
             {
                 return;
             }
@@ -944,9 +950,8 @@ namespace Multi_View
                 }
             }
             List<Task> tasks = new List<Task>();
-            // The accept/reject commands run on a pool thread and are not awaited. The retstat
-            // returned below reflects only the SetRequestedLoad loop, and the lambda may still be
-            // writing to it.
+            // The accept/reject commands run on a pool thread and are waited for, so the retstat
+            // returned below also reflects the first failed accept.
             tasks.Add(Task.Run(async () => {foreach (var lb in m_LoadbankList)
                 {
                     retstat = lb.SetLoadAcceptReject(1);
@@ -955,6 +960,7 @@ namespace Multi_View
                         break;
                     }
                 }}));  
+            Task.WaitAll(tasks.ToArray());
             return retstat;
         }
 
