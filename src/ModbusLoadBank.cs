@@ -355,7 +355,7 @@ namespace Multi_View
         /// The unique ID is read first, and the version read is skipped if it fails. This returns 0
         /// only when both reads succeed.
         /// </summary>
-        private int ReadStaticModusVals()
+        private int ReadStaticModbusVals()
         {
             int lRet = ReadUniqueIDModel(ref m_ModbusVals.uid, ref m_ModbusVals.model);
             if (lRet < 0)
@@ -395,7 +395,7 @@ namespace Multi_View
                         {
                             System.Console.WriteLine("Modbus Connected.");
                             m_Connected = true;
-                            if (ReadStaticModusVals() == 0)
+                            if (ReadStaticModbusVals() == 0)
                             {
                                 // check that connected uid matches...
                                 string ReadUid = SiteAnalyzer.Utils.MACToString(m_ModbusVals.uid);
@@ -408,10 +408,10 @@ namespace Multi_View
                                 }
                                 else if (((MultiView.m_LoadBankSetupFile.m_Setup.loadbankuidlist.Contains(m_UID))) && (MultiView.m_LoadBankSetupFile.m_Setup.configloadbanks))
                                 {
-                                    uint appliedloadoid = 0;
-                                    int ret = LBModbusCommands.ReadAppliedLoadValues(m_G3Client, ref appliedloadoid);
+                                    uint appliedresload = 0;
+                                    int ret = LBModbusCommands.ReadAppliedLoadValues(m_G3Client, ref appliedresload);
 
-                                    if (ret >= 0 && (appliedloadoid == 0))
+                                    if (ret >= 0 && (appliedresload == 0))
                                     {
                                         // The steps run in order, and each one runs only if the
                                         // one before it succeeded: accept sync, then operating
@@ -474,7 +474,7 @@ namespace Multi_View
                     System.Threading.Thread.Sleep(POLLING_TASK_RATE_MS);
             
                 }
-                catch (Exception sqlException)
+                catch (Exception)
                 {
                 }
                 
@@ -500,13 +500,13 @@ namespace Multi_View
             {
                 return -1;
             }
-            ushort age = 0;
-            int lRet = m_G3Client.ReadModbusRegU16(REGID_LOAD_ACCEPTREJECT, ref age);
+            ushort regval = 0;
+            int lRet = m_G3Client.ReadModbusRegU16(REGID_LOAD_ACCEPTREJECT, ref regval);
             if (lRet >= 0)
             {
                 // The client decodes the register's big-endian bytes, as it encodes the values
                 // that the Set methods pass in.
-                val = age;
+                val = regval;
             }
             return lRet;
         }
@@ -516,8 +516,7 @@ namespace Multi_View
             {
                 return -1;
             }
-            ushort age = val;
-            return m_G3Client.WriteModbusRegU16(REGID_LOAD_ACCEPTREJECT, age);
+            return m_G3Client.WriteModbusRegU16(REGID_LOAD_ACCEPTREJECT, val);
         }
         public int GetLoadAcceptSync(ref ushort val)
         {
@@ -525,11 +524,11 @@ namespace Multi_View
             {
                 return -1;
             }
-            ushort age = 0;
-            int lRet = m_G3Client.ReadModbusRegU16(REGID_LOAD_ACCEPTSYNC, ref age);
+            ushort regval = 0;
+            int lRet = m_G3Client.ReadModbusRegU16(REGID_LOAD_ACCEPTSYNC, ref regval);
             if (lRet >= 0)
             {
-                val = age;
+                val = regval;
             }
             return lRet;
         }
@@ -539,8 +538,7 @@ namespace Multi_View
             {
                 return -1;
             }
-            ushort age = val;
-            return m_G3Client.WriteModbusRegU16(REGID_LOAD_ACCEPTSYNC, age);
+            return m_G3Client.WriteModbusRegU16(REGID_LOAD_ACCEPTSYNC, val);
         }
 
         public int SetOpVoltage(ushort val)
@@ -549,8 +547,7 @@ namespace Multi_View
             {
                 return -1;
             }
-            ushort age = val;
-            return m_G3Client.WriteModbusRegU16(REGID_OP_VOLTAGE, age);
+            return m_G3Client.WriteModbusRegU16(REGID_OP_VOLTAGE, val);
         }
         public int SetOpFreq(ushort val)
         {
@@ -558,8 +555,7 @@ namespace Multi_View
             {
                 return -1;
             }
-            ushort age = val;
-            return m_G3Client.WriteModbusRegU16(REGID_OP_FREQ, age);
+            return m_G3Client.WriteModbusRegU16(REGID_OP_FREQ, val);
         }
 
 
@@ -587,7 +583,7 @@ namespace Multi_View
 
         }
 
-        public int SetRequestedIndLoad(float resload)
+        public int SetRequestedIndLoad(float indload)
         {
             if (!m_Connected)
             {
@@ -595,16 +591,16 @@ namespace Multi_View
             }
             // The value is scaled to hundredths, as the resistive load is. A negative float cast
             // to uint has no defined result in unchecked code.
-            uint mlload = (uint)(resload * 100);
+            uint mlload = (uint)(indload * 100);
             return m_G3Client.WriteModbusRegU32(REGID_REQ_INDLOAD, mlload);
         }
-        public int SetRequestedCapLoad(float resload)
+        public int SetRequestedCapLoad(float capload)
         {
             if (!m_Connected)
             {
                 return -1;
             }
-            uint mlload = (uint)(resload * 100);
+            uint mlload = (uint)(capload * 100);
             return m_G3Client.WriteModbusRegU32(REGID_REQ_CAPLOAD, mlload);
         }
         public bool LoadActive()
