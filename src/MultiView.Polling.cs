@@ -52,17 +52,17 @@ namespace Multi_View
             m_MonitorListThread = null;
         }
 
-        private void GridUpdate(bool state)
+        private void GridUpdate(bool beginUpdate)
         {
             if (gridMultiView.InvokeRequired)
             {
                 GridUpdateCallback d = new GridUpdateCallback(GridUpdate);
 
-                this.Invoke(d, new object[] { state });
+                this.Invoke(d, new object[] { beginUpdate });
             }
             else
             {
-                if (state)
+                if (beginUpdate)
                     gridMultiView.BeginUpdate();
                 else
                     gridMultiView.EndUpdate();
@@ -260,15 +260,15 @@ namespace Multi_View
         private List<int> GetMonList()
         {
             List<int> rows = new List<int>();
-            List<string> systemid = new List<string>();
+            List<string> systemids = new List<string>();
 
             for (int index = 0; index < m_LocMonTable.Rows.Count; index++)
             {
                 string currid = (string)m_LocMonTable.Rows[index]["SystemID"];
 
-                if (!systemid.Contains(currid))
+                if (!systemids.Contains(currid))
                 {
-                    systemid.Add(currid);
+                    systemids.Add(currid);
                     rows.Add(index);
                 }
             }
@@ -284,7 +284,7 @@ namespace Multi_View
         {
 
             List<MonDownload> list = new List<MonDownload>();
-            List<string> systemid = new List<string>();
+            List<string> systemids = new List<string>();
 
             for (int index = 0; index < m_LocMonDataView.Count; index++)
             {
@@ -292,9 +292,9 @@ namespace Multi_View
                 {
                     string currid = (string)m_LocMonDataView[index]["SystemID"];
 
-                    if (!systemid.Contains(currid))
+                    if (!systemids.Contains(currid))
                     {
-                        systemid.Add(currid);
+                        systemids.Add(currid);
 
                         MonDownload monitem = new MonDownload();
 
@@ -526,12 +526,12 @@ namespace Multi_View
                                     row["L2Current"] = modvals.l2amps;
                                     row["L3Current"] = modvals.l3amps;
 
-                                    string isAlarm = "";
+                                    string alarmStatus = "";
 
                                     if (mlb.AlarmActive())
-                                        isAlarm = "Alarm";
+                                        alarmStatus = "Alarm";
 
-                                    row[MV_LBALARMSTATUS] = isAlarm;
+                                    row[MV_LBALARMSTATUS] = alarmStatus;
                                 }
                                 else
                                 {
@@ -594,10 +594,8 @@ namespace Multi_View
 
                 labTotKWPercVal.Text = totkwperc.ToString("0.0") + "%";
 
-                UInt16 vol = m_LoadBankSetupFile.m_Setup.opvolts;
-                UInt16 freq = m_LoadBankSetupFile.m_Setup.opfreq;
 
-                labSetupVal.Text = vol.ToString() + "V @ " + freq.ToString() + "Hz";
+                labSetupVal.Text = m_LoadBankSetupFile.m_Setup.opvolts.ToString() + "V @ " + m_LoadBankSetupFile.m_Setup.opfreq.ToString() + "Hz";
 
                 lab100PercVal.Text = m_LoadBankSetupFile.m_Setup.hundredpercpower.ToString("0");
                 labCapacityVal.Text = GetTotalKW().ToString("0");
@@ -798,15 +796,15 @@ namespace Multi_View
         private List<int> GetMonSelectList()
         {
             List<int> rows = new List<int>();
-            List<string> systemid = new List<string>();
+            List<string> systemids = new List<string>();
 
             for (int index = 0; index < m_LocMonTable.Rows.Count; index++)
             {
                 string currid = (string)m_LocMonTable.Rows[index]["SystemID"];
 
-                if (((bool)m_LocMonTable.Rows[index]["Selected"]) && !systemid.Contains(currid))
+                if (((bool)m_LocMonTable.Rows[index]["Selected"]) && !systemids.Contains(currid))
                 {
-                    systemid.Add(currid);
+                    systemids.Add(currid);
                     rows.Add(index);
                 }
             }

@@ -38,7 +38,7 @@ namespace Multi_View
             {
                 Registry.SetValue(ProgKey, MV_MAXIMIZED, 0);
             }
-            m_Max = (int)(Registry.GetValue(ProgKey, MV_MAXIMIZED, 0));
+            m_Maximized = (int)(Registry.GetValue(ProgKey, MV_MAXIMIZED, 0));
             if (Registry.GetValue(ProgKey, MV_LOCX, 0) == null)
             {
                 Registry.SetValue(ProgKey, MV_LOCX, 0);
@@ -632,7 +632,7 @@ namespace Multi_View
                 string mstatus = "";
                 bool mon_in_group = false;
                 bool mon_found = false;
-                for (int moncount = 0; moncount < m_GroupList.m_MonitorGroupList[grpindex].monitors.Count; moncount++)
+                for (int monindex = 0; monindex < m_GroupList.m_MonitorGroupList[grpindex].monitors.Count; monindex++)
                 {
                     // Both flags are reset for each monitor, so a match from the previous monitor
                     // cannot leak into this one.
@@ -640,7 +640,7 @@ namespace Multi_View
                     mon_found = false;
                     for (int locindex = 0; locindex < m_LocMonDataView.Count; locindex++)
                     {
-                        if ((string)m_LocMonDataView[locindex]["SystemID"] == m_GroupList.m_MonitorGroupList[grpindex].monitors[moncount])
+                        if ((string)m_LocMonDataView[locindex]["SystemID"] == m_GroupList.m_MonitorGroupList[grpindex].monitors[monindex])
                         {
                             // The loop only breaks once a row under this group is found. Until
                             // then it keeps scanning, and ipaddr, siteid and status come from the
@@ -662,7 +662,7 @@ namespace Multi_View
                     // duplicate entries for a group.
                     if ((mon_in_group == false) && (mon_found == true))
                     {
-                        AddLocMonitor(m_GroupList.m_MonitorGroupList[grpindex].monitors[moncount], m_GroupList.m_MonitorGroupList[grpindex].groupid, ipaddr, siteid, mstatus);
+                        AddLocMonitor(m_GroupList.m_MonitorGroupList[grpindex].monitors[monindex], m_GroupList.m_MonitorGroupList[grpindex].groupid, ipaddr, siteid, mstatus);
                     }
                 }
             }
@@ -672,8 +672,7 @@ namespace Multi_View
         {
             // Saves the group list to the last-group-definition file in the application data
             // folder, replacing what was there.
-            string filepath = GetMyAppDataFPath(LASTGROUPDEF_FNAME);
-            MultiView.MVGroupDefFile.Save(filepath, m_GroupList);
+            MultiView.MVGroupDefFile.Save(GetMyAppDataFPath(LASTGROUPDEF_FNAME), m_GroupList);
         }
 
         /// <summary>

@@ -129,11 +129,11 @@ namespace Multi_View
                 if (!found)
                 {
                     // add new 
-                    MonitorGroup nw = new MonitorGroup();
-                    nw.groupid = groupid;
-                    nw.monitors = new List<string>();
-                    nw.monitors.Add(monid);
-                    m_MonitorGroupList.Add(nw);
+                    MonitorGroup newGroup = new MonitorGroup();
+                    newGroup.groupid = groupid;
+                    newGroup.monitors = new List<string>();
+                    newGroup.monitors.Add(monid);
+                    m_MonitorGroupList.Add(newGroup);
                 }
             }
             /// <summary>
@@ -364,42 +364,42 @@ namespace Multi_View
 			new MultiViewField("SiteID",        "Site",           "System.String",   100, ""),
 			new MultiViewField("Status",        "Status",         "System.String",    60, ""),
 
-			new MultiViewField("L1L2Volts",     "L1-L2\nVolts",   "System.Single",    55, "0.00"),
-			new MultiViewField("L2L3Volts",     "L2-L3\nVolts",   "System.Single",    55, "0.00"),
-            new MultiViewField("L3L1Volts",     "L3-L1\nVolts",   "System.Single",    55, "0.00"),
-            new MultiViewField("L1GVolts",      "L1-G\nVolts",    "System.Single",    55, "0.00"),
-            new MultiViewField("L2GVolts",      "L2-G\nVolts",    "System.Single",    55, "0.00"),
-            new MultiViewField("L3GVolts",      "L3-G\nVolts",    "System.Single",    55, "0.00"),
-            new MultiViewField("L1Current",     "L1\nCurrent",    "System.Single",    55, "0.00"),
-			new MultiViewField("L2Current",     "L2\nCurrent",    "System.Single",    55, "0.00"),
-			new MultiViewField("L3Current",     "L3\nCurrent",    "System.Single",    55, "0.00"),
-            new MultiViewField("Freq",          "AC\nFreq",       "System.Single",    55, "0.00"),
+			new MultiViewField("L1L2Volts",     "L1-L2\nVolts",   "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L2L3Volts",     "L2-L3\nVolts",   "System.Single",    NUM_WIDTH, "0.00"),
+            new MultiViewField("L3L1Volts",     "L3-L1\nVolts",   "System.Single",    NUM_WIDTH, "0.00"),
+            new MultiViewField("L1GVolts",      "L1-G\nVolts",    "System.Single",    NUM_WIDTH, "0.00"),
+            new MultiViewField("L2GVolts",      "L2-G\nVolts",    "System.Single",    NUM_WIDTH, "0.00"),
+            new MultiViewField("L3GVolts",      "L3-G\nVolts",    "System.Single",    NUM_WIDTH, "0.00"),
+            new MultiViewField("L1Current",     "L1\nCurrent",    "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L2Current",     "L2\nCurrent",    "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L3Current",     "L3\nCurrent",    "System.Single",    NUM_WIDTH, "0.00"),
+            new MultiViewField("Freq",          "AC\nFreq",       "System.Single",    NUM_WIDTH, "0.00"),
 			
-			new MultiViewField("L1KVA",         "L1\nKVA",        "System.Single",    55, "0.00"),
-			new MultiViewField("L2KVA",         "L2\nKVA",        "System.Single",    55, "0.00"),
-			new MultiViewField("L3KVA",         "L3\nKVA",        "System.Single",    55, "0.00"),
-            new MultiViewField("L1KW",          "L1\nKW",         "System.Single",    55, "0.00"),
-            new MultiViewField("L2KW",          "L2\nKW",         "System.Single",    55, "0.00"),
-            new MultiViewField("L3KW",          "L3\nKW",         "System.Single",    55, "0.00"),
-            new MultiViewField("L1KVAR",        "L1\nKVAR",       "System.Single",    55, "0.00"),
-			new MultiViewField("L2KVAR",        "L2\nKVAR",       "System.Single",    55, "0.00"),
-			new MultiViewField("L3KVAR",        "L3\nKVAR",       "System.Single",    55, "0.00"),
-			new MultiViewField("L1PF",          "L1\nPF",         "System.Single",    55, "0.00"),
-			new MultiViewField("L2PF",          "L2\nPF",         "System.Single",    55, "0.00"),
+			new MultiViewField("L1KVA",         "L1\nKVA",        "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L2KVA",         "L2\nKVA",        "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L3KVA",         "L3\nKVA",        "System.Single",    NUM_WIDTH, "0.00"),
+            new MultiViewField("L1KW",          "L1\nKW",         "System.Single",    NUM_WIDTH, "0.00"),
+            new MultiViewField("L2KW",          "L2\nKW",         "System.Single",    NUM_WIDTH, "0.00"),
+            new MultiViewField("L3KW",          "L3\nKW",         "System.Single",    NUM_WIDTH, "0.00"),
+            new MultiViewField("L1KVAR",        "L1\nKVAR",       "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L2KVAR",        "L2\nKVAR",       "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L3KVAR",        "L3\nKVAR",       "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L1PF",          "L1\nPF",         "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L2PF",          "L2\nPF",         "System.Single",    NUM_WIDTH, "0.00"),
 
-			new MultiViewField("L3PF",          "L3\nPF",         "System.Single",    55, "0.00"),
-			new MultiViewField("L1L2VTHD",      "L1-L2\nV THD %", "System.Single",    55, "0.00"),
-			new MultiViewField("L2L3VTHD",      "L2-L3\nV THD %", "System.Single",    55, "0.00"),
-			new MultiViewField("L3L1VTHD",      "L3-L1\nV THD %", "System.Single",    55, "0.00"),
-			new MultiViewField("L1ITHD",        "L1\nI THD %",    "System.Single",    55, "0.00"),
-			new MultiViewField("L2ITHD",        "L2\nI THD %",    "System.Single",    55, "0.00"),
-			new MultiViewField("L3ITHD",        "L3\nI THD %",    "System.Single",    55, "0.00"),
+			new MultiViewField("L3PF",          "L3\nPF",         "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L1L2VTHD",      "L1-L2\nV THD %", "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L2L3VTHD",      "L2-L3\nV THD %", "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L3L1VTHD",      "L3-L1\nV THD %", "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L1ITHD",        "L1\nI THD %",    "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L2ITHD",        "L2\nI THD %",    "System.Single",    NUM_WIDTH, "0.00"),
+			new MultiViewField("L3ITHD",        "L3\nI THD %",    "System.Single",    NUM_WIDTH, "0.00"),
 
-            new MultiViewField("TotalKVA",      "Total\nKVA",     "System.Single",    55, "0.00"),
-            new MultiViewField("TotalKW",       "Total\nKW",      "System.Single",    55, "0.00"),
-            new MultiViewField("TotalKVAR",     "Total\nKVAR",    "System.Single",    55, "0.00"),
-            new MultiViewField("TotalKVAPerc",  "Total\nKVA %",   "System.Single",    55, "0.00"),
-            new MultiViewField("TotalKWPerc",   "Total\nKW %",    "System.Single",    55, "0.00"),
+            new MultiViewField("TotalKVA",      "Total\nKVA",     "System.Single",    NUM_WIDTH, "0.00"),
+            new MultiViewField("TotalKW",       "Total\nKW",      "System.Single",    NUM_WIDTH, "0.00"),
+            new MultiViewField("TotalKVAR",     "Total\nKVAR",    "System.Single",    NUM_WIDTH, "0.00"),
+            new MultiViewField("TotalKVAPerc",  "Total\nKVA %",   "System.Single",    NUM_WIDTH, "0.00"),
+            new MultiViewField("TotalKWPerc",   "Total\nKW %",    "System.Single",    NUM_WIDTH, "0.00"),
 
 			new MultiViewField("CalExp",     "Cal.\nExp",      "System.String",    60, ""),
             new MultiViewField("IPAddr",        "IPAddr",         "System.Int64",      0, "0"), // hidden
@@ -412,21 +412,21 @@ namespace Multi_View
             new LoadbankField("ID",    		    "ID",     		"System.String",   100, ""),
             new LoadbankField("IPAddrStr",	    "IP Address",   "System.String",   100, ""),
 
-			new LoadbankField("MeasKW",         "Meas\nKW",     "System.Single",    55, "0.0"),
-			new LoadbankField("MeasKVA",        "Meas\nKVA",    "System.Single",    55, "0.0"),
-			new LoadbankField("MeasKVAR",	    "Meas\nKVAR",   "System.Single",    55, "0.0"),
+			new LoadbankField("MeasKW",         "Meas\nKW",     "System.Single",    NUM_WIDTH, "0.0"),
+			new LoadbankField("MeasKVA",        "Meas\nKVA",    "System.Single",    NUM_WIDTH, "0.0"),
+			new LoadbankField("MeasKVAR",	    "Meas\nKVAR",   "System.Single",    NUM_WIDTH, "0.0"),
 
-			new LoadbankField("AppliedKW",	    "Applied\nKW",   "System.Single",    55, "0.0"),
-			new LoadbankField("AppliedKVAR",    "Applied\nKVAR", "System.Single",    55, "0.0"),
-			new LoadbankField("AppliedKWPerc",  "Applied\nKW %", "System.Single",    55, "0.00"),
+			new LoadbankField("AppliedKW",	    "Applied\nKW",   "System.Single",    NUM_WIDTH, "0.0"),
+			new LoadbankField("AppliedKVAR",    "Applied\nKVAR", "System.Single",    NUM_WIDTH, "0.0"),
+			new LoadbankField("AppliedKWPerc",  "Applied\nKW %", "System.Single",    NUM_WIDTH, "0.00"),
 
-			new LoadbankField("L1L2Volts",      "L1-L2\nVolts", "System.Single",    55, "0.0"),
-			new LoadbankField("L2L3Volts",      "L2-L3\nVolts", "System.Single",    55, "0.0"),
-			new LoadbankField("L3L1Volts",      "L3-L1\nVolts", "System.Single",    55, "0.0"),
+			new LoadbankField("L1L2Volts",      "L1-L2\nVolts", "System.Single",    NUM_WIDTH, "0.0"),
+			new LoadbankField("L2L3Volts",      "L2-L3\nVolts", "System.Single",    NUM_WIDTH, "0.0"),
+			new LoadbankField("L3L1Volts",      "L3-L1\nVolts", "System.Single",    NUM_WIDTH, "0.0"),
 
-			new LoadbankField("L1Current",      "L1\nCurrent",  "System.Single",    55, "0.0"),
-			new LoadbankField("L2Current",	    "L2\nCurrent",  "System.Single",    55, "0.0"),
-			new LoadbankField("L3Current",	    "L3\nCurrent",  "System.Single",    55, "0.0"),
+			new LoadbankField("L1Current",      "L1\nCurrent",  "System.Single",    NUM_WIDTH, "0.0"),
+			new LoadbankField("L2Current",	    "L2\nCurrent",  "System.Single",    NUM_WIDTH, "0.0"),
+			new LoadbankField("L3Current",	    "L3\nCurrent",  "System.Single",    NUM_WIDTH, "0.0"),
 
 			new LoadbankField("AlarmStatus",    "Alarm\nStatus","System.String",    80, "")
 		};
@@ -490,7 +490,7 @@ namespace Multi_View
 		private delegate void TryCloseCallback();
 		private delegate int AddLocMonitorCallback(string monid, string group, Int64 ipaddr, string siteid, string status);
 		private delegate void DrawFormCallback();
-		private delegate void GridUpdateCallback(bool state);
+		private delegate void GridUpdateCallback(bool beginUpdate);
 		private delegate void UpdateTableValuesCallback(string systemid, string siteid, UInt16 sampstate, G3Live.MSG_DISPVALS dispvals, G3Live.MSG_POWER_DISPVALS2 pdispvals);
 		private delegate void VerifyLoadbankTableCallback();
 		private delegate void UpdateLoadbanksTableCallback();

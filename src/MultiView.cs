@@ -29,7 +29,7 @@ namespace Multi_View
 
         private int m_Width;
         private int m_Height;
-        private int m_Max;
+        private int m_Maximized;
 
         private int m_LocX;
         private int m_LocY;
@@ -283,7 +283,7 @@ namespace Multi_View
             }
             // Any nonzero stored flag restores the maximized state. In that case the saved
             // location is ignored and the OS places the window.
-            if (m_Max != 0)
+            if (m_Maximized != 0)
             {
                 WindowState = FormWindowState.Maximized;
             }
