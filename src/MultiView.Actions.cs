@@ -254,7 +254,7 @@ namespace Multi_View
             foreach (int idx in monlist)
             {
                 G3Live.G3Client gclient = new G3Live.G3Client();
-                string siteid = (string)m_LocMonTable.Rows[idx]["SystemID"];
+                string systemid = (string)m_LocMonTable.Rows[idx]["SystemID"];
                 gclient.SetIPAddress(Utils.LongToIP((long)m_LocMonTable.Rows[idx][MV_IPADDR]));
                 UInt16 sampstate = 0;
                 if (gclient.Connect() == 0)
@@ -264,7 +264,7 @@ namespace Multi_View
                     G3Live.G3Commands.ReturnCodes stat = cmd.GetSampleState(gclient, ref sampstate);
                     if (stat != G3Live.G3Commands.ReturnCodes.Success)
                     {
-                        string errstr = siteid + ": " + G3Live.G3Commands.GetErrString(stat);
+                        string errstr = systemid + ": " + G3Live.G3Commands.GetErrString(stat);
                         MessageBox.Show(errstr, "Comm Err",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
                         AddErrorEntry(errstr);
@@ -279,7 +279,7 @@ namespace Multi_View
                     {
                         if(desiredsampstate == 0)
                         {
-                            string statestr = siteid + ": Monitor is still sampling.\nPlease halt sampling of the monitor before creating a new site.";
+                            string statestr = systemid + ": Monitor is still sampling.\nPlease halt sampling of the monitor before creating a new site.";
                             MessageBox.Show(statestr, "Error",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
                             AddErrorEntry(statestr);
@@ -288,7 +288,7 @@ namespace Multi_View
                         }
                         else
                         {
-                            string statestr = siteid + ": All selected monitors need to be in a Sampling state.";
+                            string statestr = systemid + ": All selected monitors need to be in a Sampling state.";
                             MessageBox.Show(statestr, "Error",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
                             AddErrorEntry(statestr);
@@ -301,7 +301,7 @@ namespace Multi_View
                 }
                 else
                 {
-                    string errstr = siteid + ": Unable to connect.";
+                    string errstr = systemid + ": Unable to connect.";
                     MessageBox.Show(errstr, "Connect Fail",
                                   MessageBoxButtons.OK, MessageBoxIcon.Information);
                     AddErrorEntry(errstr);
@@ -396,7 +396,7 @@ namespace Multi_View
             // monitor is changed unless all of them pass.
             foreach (int idx in monlist)
             {
-                string siteid = (string)m_LocMonTable.Rows[idx]["SystemID"];
+                string systemid = (string)m_LocMonTable.Rows[idx]["SystemID"];
                 client.SetIPAddress(Utils.LongToIP((long)m_LocMonTable.Rows[idx][MV_IPADDR]));
                 if (client.Connect() == 0)
                 {
@@ -406,7 +406,7 @@ namespace Multi_View
 
                     if (stat != G3Live.G3Commands.ReturnCodes.Success)
                     {
-                        string errstr = siteid + ": " + G3Live.G3Commands.GetErrString(stat);
+                        string errstr = systemid + ": " + G3Live.G3Commands.GetErrString(stat);
                         MessageBox.Show(errstr, "Comm Err",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
                         AddErrorEntry(errstr);
@@ -415,7 +415,7 @@ namespace Multi_View
                     }
                     if (exists)
                     {
-                        string errstr = siteid + ": This Site ID already exists.\nPlease specify a unique one and try again.";
+                        string errstr = systemid + ": This Site ID already exists.\nPlease specify a unique one and try again.";
                         MessageBox.Show(errstr, "Error",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
                         AddErrorEntry(errstr);
@@ -426,7 +426,7 @@ namespace Multi_View
                 }
                 else
                 {
-                    string errstr = siteid + ": Unable to connect.";
+                    string errstr = systemid + ": Unable to connect.";
                     MessageBox.Show(errstr, "Connect Fail",
                                   MessageBoxButtons.OK, MessageBoxIcon.Information);
                     AddErrorEntry(errstr);
@@ -438,7 +438,7 @@ namespace Multi_View
             // monitors earlier in the list keep the new configuration.
             foreach (int idx in monlist)
             {
-                string siteid = (string)m_LocMonTable.Rows[idx]["SystemID"];
+                string systemid = (string)m_LocMonTable.Rows[idx]["SystemID"];
                 client.SetIPAddress(Utils.LongToIP((long)m_LocMonTable.Rows[idx][MV_IPADDR]));
                 if (client.Connect() == 0)
                 {
@@ -447,7 +447,7 @@ namespace Multi_View
                     G3Live.G3Commands.ReturnCodes stat = cmd.ReadSysConfig(client, out payload);
                     if (stat != G3Live.G3Commands.ReturnCodes.Success)
                     {
-                        string errstr = siteid + ": " + G3Live.G3Commands.GetErrString(stat);
+                        string errstr = systemid + ": " + G3Live.G3Commands.GetErrString(stat);
                         MessageBox.Show(errstr, "Comm Err",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
                         AddErrorEntry(errstr);
@@ -465,7 +465,7 @@ namespace Multi_View
                     stat = cmd.GetAlarmConfig(client, ref altcfgresp);
                     if (stat != G3Live.G3Commands.ReturnCodes.Success)
                     {
-                        string errstr = siteid + ": " + G3Live.G3Commands.GetErrString(stat);
+                        string errstr = systemid + ": " + G3Live.G3Commands.GetErrString(stat);
                         MessageBox.Show(errstr, "Comm Err",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
                         AddErrorEntry(errstr);
@@ -474,7 +474,7 @@ namespace Multi_View
                     }
                     if (altcfgresp.retcode < 0)
                     {
-                        string errstr = siteid + ": Unable to read the Alarm Config.";
+                        string errstr = systemid + ": Unable to read the Alarm Config.";
                         MessageBox.Show(errstr, "Error",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
                         AddErrorEntry(errstr);
@@ -487,7 +487,7 @@ namespace Multi_View
                     stat = cmd.GetSysType(client, ref devtype);
                     if (stat != G3Live.G3Commands.ReturnCodes.Success)
                     {
-                        string errstr = siteid + ": " + G3Live.G3Commands.GetErrString(stat);
+                        string errstr = systemid + ": " + G3Live.G3Commands.GetErrString(stat);
                         MessageBox.Show(errstr, "Comm Err",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
                         AddErrorEntry(errstr);
@@ -504,7 +504,7 @@ namespace Multi_View
                         int setupret = setupfile.Load(setupdest, ref sysconfig, ref altcfg);
                         if (setupret < 0)
                         {
-                            string errstr = siteid + ": Unable to read the Setup File.";
+                            string errstr = systemid + ": Unable to read the Setup File.";
                             MessageBox.Show(errstr, "Error",
                                   MessageBoxButtons.OK, MessageBoxIcon.Information);
                             AddErrorEntry(errstr);
@@ -532,7 +532,7 @@ namespace Multi_View
                         stat = cmd.SetTime(client, time_t, tzi, DateTime.Now.Millisecond);
                         if (stat != G3Live.G3Commands.ReturnCodes.Success)
                         {
-                            string errstr = siteid + ": " + G3Live.G3Commands.GetErrString(stat);
+                            string errstr = systemid + ": " + G3Live.G3Commands.GetErrString(stat);
                             MessageBox.Show(errstr, "Comm Err",
                                   MessageBoxButtons.OK, MessageBoxIcon.Information);
                             AddErrorEntry(errstr);
@@ -552,7 +552,7 @@ namespace Multi_View
                     stat = cmd.WriteSysConfig(client, outpay, ref retval);
                     if (stat != G3Live.G3Commands.ReturnCodes.Success)
                     {
-                        string errstr = siteid + ": " + G3Live.G3Commands.GetErrString(stat);
+                        string errstr = systemid + ": " + G3Live.G3Commands.GetErrString(stat);
                         MessageBox.Show(errstr, "Comm Err",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
                         AddErrorEntry(errstr);
@@ -564,7 +564,7 @@ namespace Multi_View
                     // failure.
                     if (retval != 0)
                     {
-                        string errstr = siteid + ": ";
+                        string errstr = systemid + ": ";
                         if (retval == -1)
                         {
                             errstr = errstr + "Unable to write the System Config File - Invalid Config Size.";
@@ -588,7 +588,7 @@ namespace Multi_View
                     stat = cmd.WriteAlarmConfig(client, altcfg, ref retval);
                     if (stat != G3Live.G3Commands.ReturnCodes.Success)
                     {
-                        string errstr = siteid + ": " + G3Live.G3Commands.GetErrString(stat);
+                        string errstr = systemid + ": " + G3Live.G3Commands.GetErrString(stat);
                         MessageBox.Show(errstr, "Comm Err",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
                         AddErrorEntry(errstr);
@@ -597,7 +597,7 @@ namespace Multi_View
                     }
                     if (retval != 0)
                     {
-                        string errstr = siteid + ": Unable to write the Alarm Config File.";
+                        string errstr = systemid + ": Unable to write the Alarm Config File.";
                         MessageBox.Show(errstr, "Error",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
                         AddErrorEntry(errstr);
@@ -611,7 +611,7 @@ namespace Multi_View
                     stat = cmd.ResetEventID(client);
                     if (stat != G3Live.G3Commands.ReturnCodes.Success)
                     {
-                        string errstr = siteid + ": " + G3Live.G3Commands.GetErrString(stat);
+                        string errstr = systemid + ": " + G3Live.G3Commands.GetErrString(stat);
                         MessageBox.Show(errstr, "Comm Err",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
                         AddErrorEntry(errstr);
@@ -622,7 +622,7 @@ namespace Multi_View
                     stat = cmd.NTPStart(client, 1, sysconfig.ntpserver, ref retval);
                     if (stat != G3Live.G3Commands.ReturnCodes.Success)
                     {
-                        string errstr = siteid + ": " + G3Live.G3Commands.GetErrString(stat);
+                        string errstr = systemid + ": " + G3Live.G3Commands.GetErrString(stat);
                         MessageBox.Show(errstr, "Comm Err",
                               MessageBoxButtons.OK, MessageBoxIcon.Information);
                         AddErrorEntry(errstr);
@@ -633,7 +633,7 @@ namespace Multi_View
                 }
                 else
                 {
-                    string errstr = siteid + ": Unable to connect.";
+                    string errstr = systemid + ": Unable to connect.";
                     MessageBox.Show(errstr, "Connect Fail",
                                   MessageBoxButtons.OK, MessageBoxIcon.Information);
                     AddErrorEntry(errstr);
@@ -660,10 +660,10 @@ namespace Multi_View
                 string msg = "New Site " + newsiteid + " ";
                 foreach (int idx in monlist)
                 {
-                    string siteid = (string)m_LocMonTable.Rows[idx]["SystemID"];
-                    msg += siteid + ", ";
+                    string systemid = (string)m_LocMonTable.Rows[idx]["SystemID"];
+                    msg += systemid + ", ";
                 }
-                // Removes the trailing ", " left after the last site ID. The list is non-empty
+                // Removes the trailing ", " left after the last system ID. The list is non-empty
                 // here because an empty selection returned earlier.
                 msg = msg.Substring(0,(msg.Length - 2));
                 AddLogEntry(msg);
@@ -822,7 +822,7 @@ namespace Multi_View
                     // It is corrected only when it exceeds half a step, and then by whole steps in
                     // the sign of d. Example: kw 100, sum plus calval 90, step 5 gives d 10, which
                     // adds two steps.
-                    float d = (float)kw - (sum + calval);
+                    float d = kw - (sum + calval);
                     if (Math.Abs(d) > (size/2))
                     {
                         calval += ((float) Math.Truncate((Math.Abs(d) / size) + .5)) * size * Math.Sign(d);
@@ -1057,7 +1057,7 @@ namespace Multi_View
         /// </summary>
         public static bool VerifyLoadBankAlarms()
         {
-            string statux = "Alarms currently Active on the following Load Banks:\r\n";
+            string alarmmsg = "Alarms currently Active on the following Load Banks:\r\n";
             bool alarmsactive = false;
             foreach (ModbusLoadBank lb in m_LoadbankList)
             {
@@ -1065,16 +1065,16 @@ namespace Multi_View
                 {
                     string uid = Utils.MACToString(lb.GetModbusVals().uid);
                     string name = m_LBNamesFile.m_LBNames.GetName(uid);
-                    statux = statux + name + "\r\n";
+                    alarmmsg = alarmmsg + name + "\r\n";
                     alarmsactive = true;
                 }
             }
 
             if (alarmsactive)
             {
-                statux = statux + "\r\nPlease clear all alarms before attempting to apply a load.";
+                alarmmsg = alarmmsg + "\r\nPlease clear all alarms before attempting to apply a load.";
 
-                Utils.MessageBoxShow(Get(), statux, "Alarms Active",
+                Utils.MessageBoxShow(Get(), alarmmsg, "Alarms Active",
                   MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return false;
             }

@@ -205,12 +205,12 @@ namespace Multi_View
 			// started and all offenders are listed together.
 			foreach (int n in rowsel)
 			{
-				string sections = (string)m_LocMonTable.Rows[n]["Status"];
-				if (sections != "Sampling")
+				string status = (string)m_LocMonTable.Rows[n]["Status"];
+				if (status != "Sampling")
 				{
 					err_found = true;
 					string systemid = (string)m_LocMonTable.Rows[n]["SystemID"];
-					str += "\t" + systemid + " - " + sections + "\r\n";
+					str += "\t" + systemid + " - " + status + "\r\n";
 				}
 			}
 			if (err_found)
@@ -309,7 +309,7 @@ namespace Multi_View
 			timestamp = timestamp.AddMilliseconds((double)resp.montimemillis);
 			int delete_point = -1;
 			err = g3.WriteFieldNote(gclient, ref delete_point, timestamp,
-				(int)waveform_id, fieldnote);
+				waveform_id, fieldnote);
 			if (err != G3Commands.ReturnCodes.OK)
 			{
 				gclient.Disconnect();
@@ -613,10 +613,10 @@ namespace Multi_View
 					logentry += ", ";
 				string ip = Utils.LongToIP((long)m_LocMonTable.Rows[n][MV_IPADDR]);
 				string systemid = (string)m_LocMonTable.Rows[n]["SystemID"];
-				bool err = TakeSnapshot(ip, fieldnote, systemid);
+				bool ok = TakeSnapshot(ip, fieldnote, systemid);
 				logentry += systemid;
 				nmon++;
-				if (!err)
+				if (!ok)
 				{
 					logentry += "-Failed";
 					nfail++;
@@ -731,7 +731,7 @@ namespace Multi_View
 		private void gridMultiView_OwnerDrawCell(object sender, C1.Win.C1FlexGrid.OwnerDrawCellEventArgs e)
 		{
 			// fixup background of table
-			if ((e.Row > 0) && (e.Col >= 5) && (e.Col < COL_CALEXP))
+			if ((e.Row > 0) && (e.Col >= COL_L1L2Volts) && (e.Col < COL_CALEXP))
 			{
 				StringFormat sf = new StringFormat();
 				sf.LineAlignment = StringAlignment.Center;
@@ -753,7 +753,7 @@ namespace Multi_View
 					Console.WriteLine(err);
 				}
 			}
-			else if ((e.Row > 0) && (e.Col == 4)) // Status column
+			else if ((e.Row > 0) && (e.Col == COL_STATUS)) // Status column
 			{
 				Color cellcolor = Color.White;
 				// Any status text not listed is painted white.
@@ -796,10 +796,10 @@ namespace Multi_View
 			// falls inside 3 to 14 can also pass through the blank-cell check.
 			if ((e.Row > 0) && (e.Col == COL_LBALARM_STATUS)) // Status column
 			{
-				Color cellom = Color.White;
-				if (e.Text == "Alarm") cellom = Color.Red;
+				Color cellcolor = Color.White;
+				if (e.Text == "Alarm") cellcolor = Color.Red;
 				e.Handled = true;
-				e.Graphics.FillRectangle(new SolidBrush(cellom), e.Bounds);
+				e.Graphics.FillRectangle(new SolidBrush(cellcolor), e.Bounds);
 				e.DrawCell(DrawCellFlags.Content);
 				e.DrawCell(DrawCellFlags.Border);
 

@@ -54,7 +54,7 @@ namespace Multi_View
                 gridMultiView.EndUpdate();
             }
                 //URL column
-            else if (gridMultiView.Col >= 1 && gridMultiView.Col < 5)
+            else if (gridMultiView.Col >= COL_SYSTEMID && gridMultiView.Col < COL_L1L2Volts)
             {
                 //Launch Live-View
                 string ipaddr = "";
@@ -94,7 +94,7 @@ Then launch Live-View to complete installation.", "Error",
             }
 
             //Value columns before the cal exp column
-            else if (gridMultiView.Col >= 5 && gridMultiView.Col < COL_CALEXP)
+            else if (gridMultiView.Col >= COL_L1L2Volts && gridMultiView.Col < COL_CALEXP)
             {
                 int col = gridMultiView.Col;
                 // Each click on a value column adds one decimal, wrapping from 4 back to 0, so the
@@ -420,12 +420,12 @@ Then launch Live-View to complete installation.", "Error",
         private List<string> GetGroupList()
         {
             List<string> groups = new List<string>();
-            foreach (var t in m_LocMonDataView.Table.Rows)
+            foreach (DataRow row in m_LocMonDataView.Table.Rows)
             {
-                string group = (string) ((DataRow) t)["Group"];
+                string group = (string)row["Group"];
                 // The single space group stands for "no group" and must not be offered as a target
                 // group.
-                if (!groups.Contains(group) && group != " ")
+                if (!groups.Contains(group) && group != DEFAULT_GROUP)
                 {
                     groups.Add(group);
                 }
@@ -605,8 +605,8 @@ Then launch Live-View to complete installation.", "Error",
             string newsitenum = "";
             if (NewSite(indexes, ref newsitenum) >= 0)
             {
-                string lbstatus = "New Site " + newsitenum + " " + systemid;
-                AddLogEntry(lbstatus);
+                string logentry = "New Site " + newsitenum + " " + systemid;
+                AddLogEntry(logentry);
             }
         }
 
@@ -640,7 +640,7 @@ Then launch Live-View to complete installation.", "Error",
             G3Commands.ReturnCodes retval;
             retval = g3commands.ReadMonSysLog(g3Client, fpath);
             // After a failed read the client is disconnected and the error shown; no file is opened.
-            if (retval != 0)
+            if (retval != G3Commands.ReturnCodes.OK)
             {
                 g3Client.Disconnect();
                 MessageBox.Show(G3Commands.GetErrString(retval),
@@ -729,7 +729,7 @@ Then launch Live-View to complete installation.", "Error",
             {
                 // A group of a single space marks a monitor that belongs to no group, so there is
                 // nothing to remove it from.
-                if (groupname != " ")
+                if (groupname != DEFAULT_GROUP)
                 {
                     contextMenuStrip1.Items.Add("Remove From Group", null, RemoveFromGroup_Click);
                 }
@@ -740,9 +740,9 @@ Then launch Live-View to complete installation.", "Error",
                 if (groups.Count > 0)
                 {
                     tsmi.Text = "Add to Group";
-                    foreach (var t in groups)
+                    foreach (string group in groups)
                     {
-                        tsmi.DropDownItems.Add(t, null, AddToGroup_Click);
+                        tsmi.DropDownItems.Add(group, null, AddToGroup_Click);
                     }
                     // The "Add to Group" submenu is only added when at least one named group
                     // exists, so an empty submenu is never shown.
