@@ -151,7 +151,7 @@ namespace Multi_View
             }
             DriveInfo[] allDrives = DriveInfo.GetDrives();
 
-            string s = "Avail: N/A";
+            string availText = "Avail: N/A";
             foreach (DriveInfo d in allDrives)
             {
                 // GetPathRoot gives "C:\" for "C:\x", which matches DriveInfo.Name. A relative
@@ -159,7 +159,7 @@ namespace Multi_View
                 string drive = Path.GetPathRoot(path);
                 if( drive != null && drive.ToLower() == d.Name.ToLower() )
                 {
-                    string k = "KB";
+                    string unit = "KB";
                     m_SpaceAvail = d.AvailableFreeSpace;
                     // MB is used from 1024 KB, but GB only above 1024 MB. For example,
                     // 3,221,225,472 bytes shows "3.0 GB".
@@ -170,16 +170,16 @@ namespace Multi_View
                         if( space > 1024 )
                         {
                             space /= 1024;
-                            k = "GB";
+                            unit = "GB";
                         }
                         else
-                            k = "MB";
+                            unit = "MB";
                     }
-                    s = "Avail: " + space.ToString("0.0 ") + k;
+                    availText = "Avail: " + space.ToString("0.0 ") + unit;
                     break;
                 }
             }
-            LabAvail.Text = s;
+            LabAvail.Text = availText;
         }
 
         // Load up the list box with the selected monitors
@@ -259,11 +259,11 @@ namespace Multi_View
             // The check runs only when UpdateAvail matched a drive.
             if( m_SpaceAvail > 0 )
             {
-                long avail = m_DownloadSize;
+                long needed = m_DownloadSize;
                 if (chkZipSite.Checked)
-                    avail = (long)(m_DownloadSize * 1.6);
+                    needed = (long)(m_DownloadSize * 1.6);
 
-                if (avail > m_SpaceAvail)
+                if (needed > m_SpaceAvail)
                 {
                     if (MessageBox.Show("You may not have enough storage available\nto download all the data. Continue?", "Not Enough Storage",
                         MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)

@@ -71,15 +71,15 @@ namespace Multi_View
 
         private void butOK_Click(object sender, EventArgs e)
         {
-            int i;
+            int settimeval;
             m_Canceled = false;
             if (ValidateSiteID())
             {
-                if (chkSetTime.Checked) i = 1;
-                else i = 0;
+                if (chkSetTime.Checked) settimeval = 1;
+                else settimeval = 0;
                 // Stored as 1 or 0, and only when a valid ID is accepted; the constructor reads
                 // any nonzero value as checked.
-                Microsoft.Win32.Registry.SetValue(MultiView.ProgKey, NEWSITE_SETTIME_KEY, i);
+                Microsoft.Win32.Registry.SetValue(MultiView.ProgKey, NEWSITE_SETTIME_KEY, settimeval);
                 m_NewSiteID = txtSiteID.Text.Trim();
                 m_SetTime = chkSetTime.Checked;
                 this.DialogResult = DialogResult.OK;

@@ -21,21 +21,21 @@ namespace Multi_View
 
         private void butNGOK_Click(object sender, EventArgs e)
         {
-            string pl;
-            pl = txtNewGroup.Text.Trim();
-            if (pl == "")
+            string newgroup;
+            newgroup = txtNewGroup.Text.Trim();
+            if (newgroup == "")
             {
                 MessageBox.Show("The group must be non-blank.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
             // The match is exact and case-sensitive, so "Alpha" and "alpha" count as different
             // groups.
-            if (m_grouplist.Contains(pl))
+            if (m_grouplist.Contains(newgroup))
             {
                 MessageBox.Show("That group already exists.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            m_newgroup = pl;
+            m_newgroup = newgroup;
             this.DialogResult = DialogResult.OK;
             this.Close();
         }

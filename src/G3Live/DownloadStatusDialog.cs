@@ -357,10 +357,10 @@ namespace G3Live
             }
             else
             {
-                FieldNotesExistsDialog fped = new FieldNotesExistsDialog();
-                fped.ShowDialog();
-                m_Always = fped.m_Always;
-                return fped.GetResult();
+                FieldNotesExistsDialog dlg = new FieldNotesExistsDialog();
+                dlg.ShowDialog();
+                m_Always = dlg.m_Always;
+                return dlg.GetResult();
             }
 	    }
 
@@ -369,12 +369,12 @@ namespace G3Live
 	    /// copy exists, differs from it, and no earlier "always" choice was made. The temp file is
 	    /// then merged into or copied over the real one, and deleted; a failed merge keeps it.
 	    /// </summary>
-	    public bool DownloadFieldNotes(ref G3Client g3c, string siteid, string destpath, ref string errtxt)
+	    public bool DownloadFieldNotes(ref G3Client client, string siteid, string destpath, ref string errtxt)
 	    {
 	        errtxt = "";
 
-	        G3Commands g3 = new G3Commands();
-	        G3Commands.ReturnCodes retc = g3.DownloadFile(g3c, siteid, FIELDNOTES_FNAME, destpath, FIELDNOTES_TEMPFNAME);
+	        G3Commands cmds = new G3Commands();
+	        G3Commands.ReturnCodes retc = cmds.DownloadFile(client, siteid, FIELDNOTES_FNAME, destpath, FIELDNOTES_TEMPFNAME);
             if (retc != G3Commands.ReturnCodes.SUCCESS)
             {
                 errtxt = G3Commands.GetErrString(retc);
@@ -382,11 +382,11 @@ namespace G3Live
             }
             string fpath = destpath;
             if (!fpath.EndsWith("\\")) fpath += "\\";
-            string fpath2 = fpath;
+            string tempfpath = fpath;
             fpath += FIELDNOTES_FNAME;
-            fpath2 += FIELDNOTES_TEMPFNAME;
+            tempfpath += FIELDNOTES_TEMPFNAME;
 	        bool merge = false;
-	        if (File.Exists(fpath) && !DownloadDialog.m_FNAlways && !SiteAnalyzer.Utils.FileEquals(fpath, fpath2))
+	        if (File.Exists(fpath) && !DownloadDialog.m_FNAlways && !SiteAnalyzer.Utils.FileEquals(fpath, tempfpath))
 	        {
 	            FieldNotesExistsDialog.Result res = FNE();
 	            if (res == FieldNotesExistsDialog.Result.CANCEL)
@@ -406,7 +406,7 @@ namespace G3Live
 	        }
 	        if (merge || DownloadDialog.m_FNAlwaysMerge)
 	        {
-	            if (!MergeFieldNotes(fpath, fpath2, fpath))
+	            if (!MergeFieldNotes(fpath, tempfpath, fpath))
 	            {
 	                errtxt = "Unable to merge the Field Notes.\n" + fpath;
 	                return false;
@@ -414,9 +414,9 @@ namespace G3Live
 	        }
 	        else
 	        {
-	            System.IO.File.Copy(fpath2, fpath, true);
+	            System.IO.File.Copy(tempfpath, fpath, true);
 	        }
-	        System.IO.File.Delete(fpath2);
+	        System.IO.File.Delete(tempfpath);
 	        return true;
         }
 
@@ -778,8 +778,7 @@ namespace G3Live
                     DialogResult res4 = DialogResult.OK;
                     if (!m_Canceled)
                     {
-                        string str = G3Commands.GetErrString(retc);
-                        MultiView.Get().Invoke((Action)(() => { res4 = MessageBox.Show(str, "Error", MessageBoxButtons.RetryCancel, MessageBoxIcon.Error); }));
+                        MultiView.Get().Invoke((Action)(() => { res4 = MessageBox.Show(G3Commands.GetErrString(retc), "Error", MessageBoxButtons.RetryCancel, MessageBoxIcon.Error); }));
                     }
                     if (res4 == DialogResult.Cancel || m_Canceled)
                     {
