@@ -713,9 +713,7 @@ Then launch Live-View to complete installation.", "Error",
             contextMenuStrip1.AutoSize = true;
             contextMenuStrip1.ShowImageMargin = false;
             contextMenuStrip1.ShowCheckMargin = false;
-            Color hightlightcolor = new Color();
-            hightlightcolor = Color.FromArgb(240, 240, 240);
-            contextMenuStrip1.BackColor = hightlightcolor;
+            contextMenuStrip1.BackColor = Color.FromArgb(240, 240, 240);
             contextMenuStrip1.Items.Add("Launch Live-View", null, LaunchLiveView_Click);
             contextMenuStrip1.Items.Add("New Site", null, NewSite_Click);
             string groupname = (string)gridMultiView.Rows[m_RightMouseRow]["Group"];
