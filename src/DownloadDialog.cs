@@ -317,6 +317,7 @@ namespace Multi_View
                 overwriteAll = m_StatusDlg.OverwriteAll();
                 createFolder = m_StatusDlg.CreateFolder();
             }
+            m_StatusDlg.DisposeWhenDone();
             // Refreshes the free space after the download.
             UpdateAvail();
         }

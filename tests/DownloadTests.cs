@@ -151,7 +151,8 @@ namespace MultiView.Tests
                 && Field<Button>(status, "butOK").Enabled, 30000), "the download did not end");
             string heading = Ui.Run(() => Field<TextBox>(status, "labHeading").Text);
             Press(status, "butOK");
-            Assert.True(Ui.WaitFor(() => !status.Visible));
+            // Disposed when the download ends: the finalizer would lay it out after its fonts.
+            Assert.True(Ui.WaitFor(() => status.IsDisposed));
             Press(dlg, "butOK");
             Assert.True(Ui.WaitFor(() => !dlg.Visible));
             return heading;

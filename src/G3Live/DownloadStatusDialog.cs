@@ -204,6 +204,8 @@ namespace G3Live
         public string m_ZipFPath = "";
         private long m_FileProg;
         private long m_FileProgMax;
+        private int m_DownloadThreads;
+        private bool m_DisposeWhenDone;
 
         public bool Canceled() { return m_Canceled; }
         public bool OverwriteAll() { return m_OverwriteAll; }
@@ -213,6 +215,18 @@ namespace G3Live
         public void SetFailed() { m_Failed = true; }
 
         public void SetLastSite(bool lastsite) { m_LastSite = lastsite; }
+
+        /// <summary>
+        /// Disposes the dialog once DownloadDialog is done with it. Left to the finalizer,
+        /// Form.Dispose would lay it out as it lets go of its owned forms, after its fonts were
+        /// finalized, and end the program. While a download thread that the window's X left
+        /// running can still invoke on it, DownloadComplete disposes it once that thread is done.
+        /// </summary>
+        public void DisposeWhenDone()
+        {
+            if (m_DownloadThreads > 0) m_DisposeWhenDone = true;
+            else Dispose();
+        }
 
         public void DownloadComplete()
         {
@@ -249,6 +263,8 @@ namespace G3Live
                 butCancel.Enabled = false;
                 // After completion only OK is enabled. Cancel has nothing left to stop.
                 butOK.Enabled = true;
+                m_DownloadThreads--;
+                if (m_DisposeWhenDone && m_DownloadThreads == 0) Dispose();
             }
         }
 
@@ -882,6 +898,7 @@ namespace G3Live
         private void DownloadStatusDialog_Shown(object sender, EventArgs e)
         {
             Thread t = new Thread(DownloadThread);
+            m_DownloadThreads++;
             t.Start();
         }
 
